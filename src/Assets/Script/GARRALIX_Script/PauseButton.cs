@@ -1,0 +1,15 @@
+using UnityEngine;
+/// <summary>
+/// 暂停按钮
+/// </summary>
+public class PauseButton : MonoBehaviour {
+
+    public PauseButton()
+    {
+    }
+
+    public void OnClick()
+    {
+        PlayExeMessage.instance.PauseGame();
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// 重新开始按钮
+/// </summary>
+public class RestartButton : MonoBehaviour{
+
+    public RestartButton()
+    {
+    }
+
+    public void OnClick()
+    {
+        PlayExeMessage.instance.RestartGame();
+    }
+}

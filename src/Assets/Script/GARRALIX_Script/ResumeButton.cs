@@ -1,0 +1,15 @@
+using UnityEngine;
+/// <summary>
+/// 恢复游戏按钮
+/// </summary>
+public class ResumeButton :MonoBehaviour{
+
+    public ResumeButton()
+    {
+    }
+
+    public void OnClick()
+    {
+        PlayExeMessage.instance.ResumeGame();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LotteryData : MonoBehaviour
+{
+		public int lotteryIndex;
+		public LotteryType type;
+		public string lotteryName;
+		public int lotteryCount;
+		public int probabilities;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DailyMissionSaveData
+{
+    public int missionIndex;
+    public MissionSaveData missionData;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MissionSaveData 
+{
+
+    public int missionLevel;
+    public int exeCount;
+    public MissionState state;
+}

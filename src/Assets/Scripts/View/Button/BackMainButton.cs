@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BackMainButton : MonoBehaviour {
+	
+	public void OnClick () {
+		PlayExeMessage.instance.BackLevel ();
+	}
+}

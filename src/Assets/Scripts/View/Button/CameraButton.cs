@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CameraButton : MonoBehaviour {
+
+	public void OnClick () {
+		PlayExeMessage.instance.ChangeCamera ();
+	}
+}

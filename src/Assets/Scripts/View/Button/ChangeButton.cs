@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class ChangeButton : MonoBehaviour {
+
+	public UILabel showLabel;
+	public GameObject attackButton;
+	
+	void Start () {
+	
+	}
+	
+	void OnEnable () {
+		if(GameData.isAutoAttack) {
+			showLabel.text = "自动";
+		} else {
+			showLabel.text = "手动";
+		}
+	}
+	
+	void OnClick() {
+		GameData.isAutoAttack = GameData.isAutoAttack?false : true;
+		CommonUtil.SetDataBool ("isAutoAttack", GameData.isAutoAttack);
+		
+		attackButton.SetActive (!GameData.isAutoAttack);
+		
+		if(GameData.isAutoAttack) {
+			showLabel.text = "自动";
+		} else {
+			showLabel.text = "手动";
+		}
+	}
+}

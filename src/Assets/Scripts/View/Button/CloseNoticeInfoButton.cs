@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CloseNoticeInfoButton : MonoBehaviour {
+
+	void OnClick () {
+		DialogRootController.instance.CloseDialog ();
+	}
+}

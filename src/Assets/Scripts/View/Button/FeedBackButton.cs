@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FeedBackButton : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void OnClick () {
+		Umeng.Analytics.FeedBackStart ();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class FinishedRewardItem : MonoBehaviour
+{
+	public UISprite rewardIcon;
+	public UILabel reward;
+}

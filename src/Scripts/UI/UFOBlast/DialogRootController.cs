@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DialogContainer
+{
+	public DialogType type;
+	public GameObject[] dialogItems;
+}

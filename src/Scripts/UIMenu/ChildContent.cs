@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ChildContent : MonoBehaviour {
+
+	 public UILabel top;
+	 public GameObject childGrid;
+}

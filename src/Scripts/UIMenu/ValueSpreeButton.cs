@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ValueSpreeButton : MonoBehaviour {
+	public  void OnClick() {
+		DialogRootController.instance.ShowDialog(DialogType.ValueSpree);
+	}
+}

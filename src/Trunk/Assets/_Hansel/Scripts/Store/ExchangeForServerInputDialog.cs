@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ExchangeForServerInputDialog : MonoBehaviour
+{
+
+	public ExchangeForServerInputDialog ()
+	{
+	}
+}
