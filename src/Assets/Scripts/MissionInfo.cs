@@ -27,6 +27,7 @@ public enum MissionRewardType
 {
     Coin,
     Diamond,
+    Performance, Reserve, RevivalSprint, Shield, StartSprint,
 }
 
 public enum MissionInfoType
@@ -40,5 +41,6 @@ public enum MissionInfoType
     PassLevel,
     Share,
     Update,
+    UpdateMotor,
     Login
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.Remoting.Contexts;
 using System.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

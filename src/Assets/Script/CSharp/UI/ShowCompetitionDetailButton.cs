@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -31,7 +32,7 @@ public class ShowCompetitionDetailButton : MonoBehaviour {
     private void timeToUpdate() {
         StartCoroutine("toUpdate");
     }
-    IEnumerable toUpdate() {
+    IEnumerator toUpdate() {
         yield return new WaitForSeconds(0.2f);
         CompetitionButton.instance.TimeToUpdateNewCompNum();
     }

@@ -17,7 +17,7 @@ public class ExchangeRewardInputOKButton : MonoBehaviour {
 	
 	void Start(){
 		
-		Moshi.Update.DFA.Load ();
+		Gallanix.Update.DFA.Load ();
 	}
 	
 	void OnEnable () {
@@ -67,7 +67,7 @@ public class ExchangeRewardInputOKButton : MonoBehaviour {
 		//用字典树做敏感字的匹配
 		
 		bool flag = false;
-		string temp = Moshi.Update.DFA.FilterWords (NickName.label.text,out flag);
+		string temp = Gallanix.Update.DFA.FilterWords (NickName.label.text,out flag);
 		if (flag) {
 			initLabel();
 			NickNameLimitedLabel.SetActive (true);

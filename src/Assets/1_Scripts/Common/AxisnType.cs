@@ -1,0 +1,6 @@
+public enum AxisnType
+{
+    x,
+    y,
+    z
+}

@@ -1,0 +1,8 @@
+public enum CostType
+{
+    Gold,
+    Diamond,
+    Yuan,
+    Lottery,
+    None
+}

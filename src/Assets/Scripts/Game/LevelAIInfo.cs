@@ -1,0 +1,7 @@
+[System.Serializable]
+public class LevelAIInfo
+{
+    public int aiLevel;
+    public MotorType motorType;
+    public WeaponType weaponType;
+}

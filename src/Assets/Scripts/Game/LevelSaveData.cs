@@ -1,0 +1,9 @@
+public class LevelSaveData
+{
+    public bool isLock;
+    public bool isNew;
+    public int playerRank;
+    public float recordTime;
+    public int starCount;
+    public LevelTask[] tasks;
+}

@@ -1,0 +1,11 @@
+public enum TaskType
+{
+    GetCoin,
+    Knocked,
+    LimitTime,
+    NoDamage,
+    Roller,
+    Spiral,
+    UseMotor,
+    UseWeapon
+}

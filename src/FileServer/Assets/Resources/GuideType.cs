@@ -1,0 +1,18 @@
+public enum GuideType
+{
+    START,
+    TURN_LEFT,
+    TURN_RIGHT,
+    PRESS_NITRO,
+    PRESS_BRAKE,
+    ATTACK,
+    SHOOT_MISSILE,
+    JUMP,
+    CLICK_WEAPON,
+    FINISH,
+    UPDATE_MOTOR,
+    END_UPDATE_MOTOR,
+    START_SELECT_WEAPON,
+    SELECT_WEAPON,
+    END_SELECT_WEAPON
+}

@@ -1,0 +1,5 @@
+public enum LotteryCostType
+{
+    Coin,
+    Diamond
+}
