@@ -105,7 +105,8 @@ namespace UnityEngine
 
         internal static void Load(string file)
         {
-            values = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+            string text = File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+            values = text.Length > 0 ? JsonSerializer.Deserialize<Dictionary<string, string>>(text) : new Dictionary<string, string>();
         }
     }
 
