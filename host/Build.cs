@@ -70,8 +70,16 @@ static class Build
         return new CostInfo { type = type, value = value, payCode = payCode };
     }
 
+    // A cost's icons, in CostType order; CostInfo.UpdateIcon shows the one of its type.
     public static GameObject[] Icons(string name, GameObject parent)
     {
-        return new[] { Obj(name + "Gold", parent), Obj(name + "Diamond", parent), Obj(name + "Yuan", parent), Obj(name + "Lottery", parent) };
+        string[] sprites = { "Icon_Gold", "Icon_Gem", "Icon_Yuan", "Icon_Lottery" };
+        var icons = new GameObject[sprites.Length];
+        for (int i = 0; i < icons.Length; i++)
+        {
+            icons[i] = Sprite(name + (CostType)i, parent, sprites[i]).gameObject;
+            icons[i].SetActive(false);
+        }
+        return icons;
     }
 }

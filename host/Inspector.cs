@@ -16,6 +16,14 @@ static class Inspector
     // motor 8 comes only from the lottery
     public static readonly int[] motorUnlockValues = { 0, 3000, 8000, 40, 60, 120, 180, 260, 0, 360, 500 };
 
+    // The store's diamond rows: yuan paid, pay code, diamonds given on top. Codes "5" and "4" gift motors 3 and 4.
+    public static readonly int[] diamondPays = { 2, 4, 6, 10, 20, 30 };
+    public static readonly string[] diamondPayCodes = { "1", "5", "4", "2", "3", "6" };
+    public static readonly int[] diamondGifts = { 0, 0, 0, 10, 30, 60 };
+
+    // The motors the store promotes (StoreBoardController.getRandomPromoMotor's list).
+    public static readonly int[] promoMotors = { 5, 6, 7, 9, 10 };
+
     public static MotorData Motor(MotorData motor, int index)
     {
         motor.motorIndex = index;

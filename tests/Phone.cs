@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Runtime.Loader;
 using Newtonsoft.Json.Linq;
 
-class Phone : IDisposable
+public class Phone : IDisposable
 {
     public const string Imsi = "460009876543210";
     public const string Imei = "860000000000099";
@@ -49,15 +49,26 @@ class Phone : IDisposable
     // A static member of the game's own code in this start, e.g. Get("GameData", "goldCount").
     public object Get(string type, string member)
     {
-        Type t = context.LoadFromAssemblyName(new AssemblyName("Assembly-CSharp")).GetType(type)
-            ?? context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(type);
+        Type t = Type(type);
         FieldInfo field = t.GetField(member);
         return field != null ? field.GetValue(null) : t.GetProperty(member).GetValue(null);
     }
 
     public void Set(string type, string member, object value)
     {
-        context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(type).GetField(member).SetValue(null, value);
+        Type(type).GetField(member).SetValue(null, value);
+    }
+
+    // Calls a static method of the game's code, as another part of the game would.
+    public object Call(string type, string method, params object[] args)
+    {
+        return Type(type).GetMethod(method).Invoke(null, args);
+    }
+
+    Type Type(string name)
+    {
+        return context.LoadFromAssemblyName(new AssemblyName("Assembly-CSharp")).GetType(name)
+            ?? context.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType(name);
     }
 
     public void Dispose()

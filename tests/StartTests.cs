@@ -1,48 +1,10 @@
 // J1-J5: starting the game, logging in, the daily sign-in and leaving; and the sync rules underneath.
 using System;
 using System.Globalization;
-using System.IO;
-using AllInfo;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using UnityEngine;
 using Xunit;
 
-public class StartTests : IDisposable
+public class StartTests : GameTest
 {
-    readonly GameServer server = new GameServer();
-    readonly string url;
-    readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
-
-    public StartTests()
-    {
-        url = server.Start();
-    }
-
-    public void Dispose()
-    {
-        server.Stop();
-        File.Delete(prefs);
-    }
-
-    // A returning player's save on the server: past the first-time guide, with the given changes.
-    void ServerSave(Action<UserAllDatas> change)
-    {
-        EngineDriver.Reset();
-        UserAllInfo.allInfo = new UserAllDatas();
-        Client.ClientLogin.LoadLocalData();
-        UserAllInfo.allInfo.username = Phone.Imsi;
-        UserAllInfo.allInfo.pwd = Phone.Imei;
-        UserAllInfo.allInfo.SettingDatas.isFirstIntoGame = false;
-        change(UserAllInfo.allInfo);
-        Phone.Post(url, "PostAllInfo", JsonConvert.SerializeObject(UserAllInfo.allInfo));
-    }
-
-    JToken Saved(string key)
-    {
-        return Phone.Post(url, "GetAllInfo")["result"][key];
-    }
-
     [Fact]
     public void FirstStartOnlineEntersTheMainMenuWithTheGuideTip()
     {

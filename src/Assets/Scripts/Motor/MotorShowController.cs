@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 车库中的赛车展示：按展示顺序逐台显示赛车
+/// 车库中的赛车展示：赛车按展示顺序排成一列，当前赛车在中间
 /// </summary>
 public class MotorShowController : MonoBehaviour
 {
@@ -12,6 +12,9 @@ public class MotorShowController : MonoBehaviour
     public GameObject updateGlow;
 
     public int showIndex;
+
+    // 转盘上相邻赛车的间距
+    public float spacing = 10f;
 
     public MotorData GetMotorData(int index)
     {
@@ -41,7 +44,7 @@ public class MotorShowController : MonoBehaviour
         showIndex = index >= 0 && index < Motors.Length ? index : 0;
         for (int i = 0; i < Motors.Length; i++)
         {
-            Motors[i].SetActive(i == showIndex);
+            Motors[i].transform.localPosition = new Vector3((i - showIndex) * spacing, 0, 0);
         }
         GameData.motorShowIndex = UserAllInfo.allInfo.motorShowIndex = showIndex;
         CommonUtil.SetDataInt("MotorShowIndex", GameData.motorShowIndex);
