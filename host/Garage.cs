@@ -97,10 +97,10 @@ partial class MenuScene
         lockTag.showController = motorShow;
         lockTag.buyMotorButton = buyMotor;
         buyMotor.motorLockTag = lockTag;
-        lockTag.lockGO = Obj("Lock", lockTag.gameObject);
-        lockTag.lockIcon = Sprite("LockIcon", lockTag.lockGO, "Icon_Lock").gameObject;
-        lockTag.lockIconBG = Sprite("LockIconBG", lockTag.lockGO, "Icon_Lock_BG").gameObject;
-        lockTag.lockLightBG = Sprite("LockLight", lockTag.lockGO, "Icon_Lock_Light").gameObject;
+        lockTag.lockGO = Obj("MotorLock", lockTag.gameObject);
+        lockTag.lockIcon = Sprite("MotorLockIcon", lockTag.lockGO, "Icon_Lock").gameObject;
+        lockTag.lockIconBG = Sprite("MotorLockIconBG", lockTag.lockGO, "Icon_Lock_BG").gameObject;
+        lockTag.lockLightBG = Sprite("MotorLockLight", lockTag.lockGO, "Icon_Lock_Light").gameObject;
         lockTag.lockLightBG.AddComponent<TweenAlpha>();
         lockTag.lockLightBG.AddComponent<TweenScale>();
         lockTag.lockLightBG.AddComponent<TweensReplay>();

@@ -68,4 +68,67 @@ static class Inspector
                 return 30 + motor + grade * 0.8f;
         }
     }
+
+    // The six seasons: name, diamonds to unlock, stars to unlock. Season 0 is open.
+    public static readonly string[] seasonNames = { "新手上路", "城市飙车", "雪山挑战", "沙漠狂飙", "山路征服", "王者之路" };
+    public static readonly int[] seasonUnlockDiamonds = { 0, 30, 60, 90, 120, 150 };
+    public static readonly int[] seasonNeedStars = { 0, 18, 36, 54, 72, 90 };
+
+    static readonly string[] sceneNames = { "Bridge", "City", "Snow", "Dust", "Mountain" };
+    static readonly string[] sceneTitles = { "跨海大桥", "都市街道", "冰封雪山", "荒漠古道", "盘山公路" };
+    static readonly LevelType[] levelTypes = { LevelType.Classic, LevelType.Knockout, LevelType.Fence };
+    static readonly TaskType[] taskTypes =
+    {
+        TaskType.GetCoin, TaskType.NoDamage, TaskType.Knocked, TaskType.LimitTime,
+        TaskType.Roller, TaskType.UseMotor, TaskType.Spiral, TaskType.UseWeapon
+    };
+    static readonly int[] taskCounts = { 50, 0, 2, 150, 1, 0, 1, 1 };
+
+    // Level j of season i: its map (CommonUtil's map ids) names its scene.
+    public static LevelData Level(LevelData level, int season, int index)
+    {
+        int map = (season * GameData.levelCount + index) % 12;
+        level.levelMap = CommonUtil.GetLevelMapSpriteByMapId(map);
+        int scene = System.Array.FindIndex(sceneNames, n => level.levelMap.Contains(n));
+        level.seasonIndex = season;
+        level.levelIndex = index;
+        level.levelScene = "Level_" + sceneNames[scene];
+        level.levelName = sceneTitles[scene] + (index + 1);
+        level.levelType = levelTypes[index % 3];
+        level.lapCount = 2 + index % 2;
+        level.playerCount = new[] { 6, 5, 4 };
+        level.positionTimes = level.levelType == LevelType.Fence ? new[] { 90f, 105f, 120f } : new float[0];
+        level.lockNeedStarNum = seasonNeedStars[season] + index * 3;
+        level.unLockCost = Build.Cost(CostType.Diamond, 5 * (season + index + 1));
+        level.startValue = 20 + 10 * season;
+        level.tasks = new LevelTask[GameData.levelTaskCount];
+        for (int k = 0; k < level.tasks.Length; k++)
+        {
+            int task = (index * 2 + k) % taskTypes.Length;
+            level.tasks[k] = new LevelTask { type = taskTypes[task], exeCount = taskCounts[task] };
+        }
+        level.aiInfos = new LevelAIInfo[0];
+        return level;
+    }
+
+    // The four weapons: Boots free and forever, then Bat and Chain for gold, Cactus for diamonds.
+    public static readonly string[] weaponNames = { "靴子", "棒球棍", "链条", "仙人掌" };
+    public static readonly int[] weaponDamages = { 10, 20, 30, 40 };
+    public static readonly CostType[] weaponCostTypes = { CostType.None, CostType.Gold, CostType.Gold, CostType.Diamond };
+    public static readonly int[] weaponCosts = { 0, 1000, 2000, 10 };
+
+    // The seven props in GameData.propDatas order: value (seconds or %) and price.
+    public static readonly float[] propValues = { 0, 3, 0, 0, 3, 10, 0 };
+    public static readonly CostType[] propCostTypes =
+    {
+        CostType.Gold, CostType.Gold, CostType.Gold, CostType.Gold, CostType.Diamond, CostType.Diamond, CostType.Diamond
+    };
+    public static readonly int[] propCosts = { 350, 500, 800, 1000, 5, 10, 5 };
+
+    // What the random prop (Roll) can give.
+    public static readonly PropType[] randomPropTypes =
+    {
+        PropType.Coin, PropType.StartSprint, PropType.Nitrogen, PropType.Performance, PropType.RevivalSprint, PropType.Weapon
+    };
+    public static readonly float[] randomPropValues = { 2, 3, 50, 15, 3, 2 };
 }

@@ -52,6 +52,10 @@ partial class MenuScene
         GarageMenus();
         GarageDialogs();
         StoreRows();
+        Seasons();
+        LevelInfoMenu();
+        Weapons();
+        Props();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();
@@ -113,11 +117,9 @@ partial class MenuScene
         menuRoot.buyQueue = controllers.AddComponent<DiamondBuyQueue>();
         menuRoot.buyQueue.motorController = motorShow;
         menuRoot.weaponController = controllers.AddComponent<WeaponSelectController>();
-        menuRoot.weaponController.weapons = new WeaponData[0];
         menuRoot.missionController = controllers.AddComponent<AllMissionsController>();
         menuRoot.missionController.addUpMissions = new MissionData[0];
         menuRoot.propInfo = controllers.AddComponent<PropSelectedInfo>();
-        menuRoot.propInfo.propDatas = new PropData[0];
         menuRoot.propInfo.weaponController = menuRoot.weaponController;
 
         GameObject storePanel = Menu(MenuType.STORE);

@@ -30,13 +30,13 @@ public class GarageTests : GameTest
         string garage = Garage(phone, 10);
         Assert.Contains("label MotorInfo/MotorName: S级创战纪", garage);
         Assert.Contains("sprite MotorInfo/GradeIcon: Icon_Motor_Grade_S", garage);
-        Assert.Contains("sprite LockIcon: Icon_Lock", garage);
+        Assert.Contains("sprite MotorLockIcon: Icon_Lock", garage);
         Assert.Contains("label BuyMotorButton/CostLabel: 500", garage);
         Assert.Contains("slider PowerBar/Current: 0.9", garage);
 
         string first = phone.Do(Swipes(Next, 1)) + phone.Do("wait 1", "show");
         Assert.Contains("label MotorInfo/MotorName: D级豪爵郎", first);
-        Assert.DoesNotContain("LockIcon", first);
+        Assert.DoesNotContain("MotorLockIcon", first);
         Assert.Contains("button UpdateMotorButton: enabled", first);
         Assert.Equal(0, (int)phone.Get("GameData", "motorShowIndex"));
 
@@ -54,7 +54,7 @@ public class GarageTests : GameTest
         phone.Do("tap BuyMotorButton", "wait 2");
         string view = phone.Do("tap BuySuccessCloseButton", "show");
         Assert.Contains("menu: MOTOR_VIEW", view);
-        Assert.DoesNotContain("LockIcon", view);
+        Assert.DoesNotContain("MotorLockIcon", view);
         dynamic motors = phone.Get("GameData", "motorDatas");
         Assert.False((bool)motors[1].isLock);
         Assert.Equal(2000, (int)phone.Get("GameData", "goldCount"));
@@ -105,7 +105,7 @@ public class GarageTests : GameTest
         phone.Call("InterfaceForServer", "CheckpointEnd", 0, 0, 100, 0, 4, 60f, 1, 0, false, false, null);
         string garage = phone.Do("wait 0.2", "show");
         Assert.DoesNotContain("HiredLabel", garage);
-        Assert.Contains("sprite LockIcon: Icon_Lock", garage);
+        Assert.Contains("sprite MotorLockIcon: Icon_Lock", garage);
         dynamic motors = phone.Get("GameData", "motorDatas");
         Assert.False((bool)motors[1].isHired);
         Assert.True((bool)motors[1].isLock);

@@ -1,10 +1,9 @@
-// Order of the server's actModel ids (CompetitionController.GetLevelType).
 public enum LevelType
 {
+    None,
     Classic,
     Knockout,
     Fence,
     Guide,
-    Competition,
-    None
+    Competition
 }

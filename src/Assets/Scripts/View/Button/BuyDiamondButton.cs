@@ -92,6 +92,7 @@ public class BuyDiamondButton : MonoBehaviour {
 				BuySuccessDialog.instance.isMotor4 = true;
 			}
 			payCost.ShowSuccess ();
+			DiamondBuyQueue.instance.ExecuteNext ();
 		});
 		
 
