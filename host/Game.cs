@@ -140,7 +140,7 @@ public class Game
         return null;
     }
 
-    // What the screen shows: open menu and dialog, then each active label, sprite, slider and button.
+    // What the screen shows: open menu and dialog, then each active label, sprite, toggle, slider and button.
     public string Show()
     {
         var text = new StringBuilder();
@@ -157,6 +157,8 @@ public class Game
                     text.Append("label " + ShortName(go, all) + ": " + ((UILabel)c).text + "\n");
                 else if (c is UISprite)
                     text.Append("sprite " + ShortName(go, all) + ": " + ((UISprite)c).spriteName + "\n");
+                else if (c is UIToggle)
+                    text.Append("toggle " + ShortName(go, all) + ": " + (((UIToggle)c).value ? "on" : "off") + "\n");
                 else if (c is UISlider)
                     text.Append("slider " + ShortName(go, all) + ": " + ((UISlider)c).value.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
                 else if (c is UIButton)

@@ -237,39 +237,4 @@ partial class MenuScene
 
         Button("GoldSpreeCloseButton", Dialog(DialogType.GoldSpree), On(dialogRoot, "CloseDialog"));
     }
-
-    // The store's rows the garage reaches: the money-for-diamonds rows that gift motors 3 and 4, and a
-    // promotion row for each promoted motor.
-    void StoreRows()
-    {
-        GameObject diamonds = Obj("DiamondRows", Menu(MenuType.STORE));
-        giveMotorButton.Yuan = new GameObject[2];
-        for (int i = 0; i < Inspector.diamondPays.Length; i++)
-        {
-            var row = Add<BuyDiamondButton>("Diamond" + Inspector.diamondPays[i] + "Yuan", diamonds);
-            row.payCost = Cost(CostType.Yuan, Inspector.diamondPays[i], Inspector.diamondPayCodes[i]);
-            row.handselCost = Cost(Inspector.diamondGifts[i] > 0 ? CostType.Diamond : CostType.None, Inspector.diamondGifts[i]);
-            row.buyCountLabel = Label("BuyCount", row.gameObject);
-            row.handselCountLabel = Label("HandselCount", row.gameObject);
-            row.payCountLabel = Label("PayCount", row.gameObject);
-            row.hotTag = Sprite("HotTag", row.gameObject, "Tag_Hot").gameObject;
-            row.gameObject.AddComponent<UIButton>();
-            if (row.payCost.payCode == "5" || row.payCost.payCode == "4")
-            {
-                row.tips = Label("GiftTips", row.gameObject, "送赛车").gameObject;
-                giveMotorButton.Yuan[row.payCost.payCode == "5" ? 0 : 1] = row.gameObject;
-            }
-        }
-
-        GameObject motors = Obj("MotorPromoRows", Menu(MenuType.STORE));
-        foreach (int index in Inspector.promoMotors)
-        {
-            var row = Add<BuyMotorPromoButton>("MotorPromo" + index, motors);
-            row.motorData = motorShow.Motors[index].GetComponent<MotorData>();
-            row.uiButton = row.gameObject.AddComponent<UIButton>();
-            row.priceLabel = Label("Price", row.gameObject);
-            row.icon = Sprite("YuanIcon", row.gameObject, "Icon_Yuan").gameObject;
-            row.tip = Label("Owned", row.gameObject, "已拥有").gameObject;
-        }
-    }
 }

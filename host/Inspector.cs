@@ -16,10 +16,44 @@ static class Inspector
     // motor 8 comes only from the lottery
     public static readonly int[] motorUnlockValues = { 0, 3000, 8000, 40, 60, 120, 180, 260, 0, 360, 500 };
 
-    // The store's diamond rows: yuan paid, pay code, diamonds given on top. Codes "5" and "4" gift motors 3 and 4.
-    public static readonly int[] diamondPays = { 2, 4, 6, 10, 20, 30 };
-    public static readonly string[] diamondPayCodes = { "1", "5", "4", "2", "3", "6" };
-    public static readonly int[] diamondGifts = { 0, 0, 0, 10, 30, 60 };
+    // The store's diamond rows, in the order ExchangeInputDialog.buyDiamond expects (30 yuan first): yuan paid,
+    // pay code, diamonds given on top. Codes "5" and "4" (4 and 6 yuan) gift motors 3 and 4.
+    public static readonly int[] diamondPays = { 30, 20, 10, 6, 4, 2 };
+    public static readonly string[] diamondPayCodes = { "6", "3", "2", "4", "5", "1" };
+    public static readonly int[] diamondGifts = { 60, 30, 10, 0, 0, 0 };
+
+    // The gold rows: diamonds paid, gold given on top.
+    public static readonly int[] goldPays = { 10, 50, 100, 200 };
+    public static readonly int[] goldGifts = { 0, 200, 600, 1600 };
+
+    // The gift packs: dialog, yuan (0 = 0.1 yuan), pay code, original price, and their items as InterfaceForServer
+    // grants them.
+    public static readonly DialogType[] sprees =
+    {
+        DialogType.FirstSpree, DialogType.BigSpree, DialogType.ValueSpree, DialogType.MissileSpree,
+        DialogType.GoldSpree, DialogType.WeaponSpree, DialogType.BlessSpree
+    };
+    public static readonly int[] spreeCosts = { 0, 30, 10, 6, 6, 10, 2 };
+    public static readonly string[] spreeCodes = { "9", "10", "11", "12", "13", "14", "15" };
+    public static readonly int[] spreeOrigins = { 30, 200, 50, 30, 30, 40, 10 };
+    public static readonly SpreeType[][] spreeItems =
+    {
+        new[] { SpreeType.Diamond, SpreeType.Gold, SpreeType.Prop_StartSprint, SpreeType.Prop_Missile },
+        new[] { SpreeType.Diamond, SpreeType.Gold, SpreeType.Prop_Missile, SpreeType.Weapon_Cactus },
+        new[] { SpreeType.Weapon_Cactus, SpreeType.Prop_StartSprint, SpreeType.Prop_Performance, SpreeType.Prop_Missile },
+        new[] { SpreeType.Prop_Missile, SpreeType.Prop_Shield, SpreeType.Prop_RevivalSprint },
+        new[] { SpreeType.Gold, SpreeType.Prop_Reserve, SpreeType.Prop_StartSprint, SpreeType.Prop_Shield },
+        new[] { SpreeType.Weapon_Cactus, SpreeType.Weapon_Bat, SpreeType.Weapon_Chain, SpreeType.Gold },
+        new[] { SpreeType.Diamond, SpreeType.Gold, SpreeType.Weapon_Cactus, SpreeType.Prop_Missile }
+    };
+    public static readonly int[][] spreeCounts =
+    {
+        new[] { 99, 4999, 5, 10 }, new[] { 599, 39999, 30, 30 }, new[] { 15, 15, 15, 15 }, new[] { 25, 10, 10 },
+        new[] { 9999, 4, 6, 5 }, new[] { 15, 8, 8, 2999 }, new[] { 1, 100, 1, 1 }
+    };
+
+    // The motors ExchangeInputDialog.buyMotor gives for gift-code files 16 to 20.
+    public static readonly int[] exchangeMotors = { 7, 9, 6, 5, 10 };
 
     // The motors the store promotes (StoreBoardController.getRandomPromoMotor's list).
     public static readonly int[] promoMotors = { 5, 6, 7, 9, 10 };

@@ -51,7 +51,7 @@ partial class MenuScene
         StartDialogs();
         GarageMenus();
         GarageDialogs();
-        StoreRows();
+        Store();
         Seasons();
         LevelInfoMenu();
         Weapons();
@@ -159,9 +159,11 @@ partial class MenuScene
         backButton.mainIcon = Sprite("MainIcon", back, "Icon_Main").gameObject;
     }
 
+    TopBoardController topBoard;
+
     void TopBoard()
     {
-        var top = Add<TopBoardController>("TopBoard", ui);
+        var top = topBoard = Add<TopBoardController>("TopBoard", ui);
         top.rootController = menuRoot;
         top.gold = Obj("Gold", top.gameObject);
         top.goldLabel = Label("GoldLabel", top.gold);
@@ -201,7 +203,6 @@ partial class MenuScene
         Button("ExitConfirmButton", exit, On(dialogRoot, "ExitGame"));
         Button("ExitCancelButton", exit, On(dialogRoot, "CloseDialog"));
 
-        Button("BigSpreeCloseButton", Dialog(DialogType.BigSpree), On(dialogRoot, "CloseDialog"));
         Button("BuyFailCloseButton", Dialog(DialogType.BuyFail), On(dialogRoot, "CloseDialog"));
 
         GameObject success = Dialog(DialogType.BuySuccess);
