@@ -235,6 +235,5 @@ partial class MenuScene
         Button("DiamondDeficiencyBuyButton", deficiency, On(dialogRoot, "CloseDialog"), On(store, "ShowDiamond"));
         Button("DiamondDeficiencyCloseButton", deficiency, On(dialogRoot, "CloseDialog"));
 
-        Button("GoldSpreeCloseButton", Dialog(DialogType.GoldSpree), On(dialogRoot, "CloseDialog"));
     }
 }

@@ -144,13 +144,15 @@ public class LevelTests : GameTest
         int kept = (int)phone.Get("GameData", "randomPropIndex");
         Assert.True(kept >= 0);
 
-        // the race's start (LevelLoad) takes the props and uses the random one up
+        // the race's start (LevelLoad) takes the props and uses the random one up; a random start sprint
+        // stands in for a bought one
+        bool randomSprint = ((dynamic)phone.Get("GameData", "randomProp")).type.ToString() == "StartSprint";
         dynamic selected = phone.Get("PropSelectedInfo", "instance");
         selected.InitSeletedProps();
         Assert.True((bool)selected.isStartSprint);
         Assert.Equal(-1, (int)phone.Get("GameData", "randomPropIndex"));
         dynamic propDatas = phone.Get("GameData", "propDatas");
-        Assert.Equal(1, (int)propDatas[1].propCount);
+        Assert.Equal(randomSprint ? 2 : 1, (int)propDatas[1].propCount);
         phone.Dispose();
     }
 }
