@@ -34,6 +34,7 @@ public class GameDataManager : MonoBehaviour
             InterfaceForServer.GetTime((bool ondone) =>
             {
                 RewardDate.sharedInstance().InitDate();
+                GameData.LoadMissionData();
                 isLoadDataFinished = true; 
             });
     }

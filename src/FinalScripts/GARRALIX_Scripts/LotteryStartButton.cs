@@ -106,6 +106,7 @@ public class LotteryStartButton : MonoBehaviour {
 
     public void OnClick()
     {
+        ShowAnimation();
         Debug.Log("Lottery Index : "+CommonUtil.ChooseProbabilities(Probabilities));
     }
 

@@ -235,20 +235,12 @@ public class MissionShowController : MonoBehaviour
                 InterfaceForServer.GoldChange(GameData.goldCount + missionInfo.reward.rewardCount, (ondone) =>
                     {
                     });
-                if (!GameData.IsNeedPost)
-                {
-                    GameData.goldCount += missionInfo.reward.rewardCount;
-                }
                 GameAnalytics.CoinBonusAnaytics(missionInfo.reward.rewardCount, CostType.Gold, Umeng.GA.BonusSource.Task);
                 break;
             case MissionRewardType.Diamond:
                 InterfaceForServer.DiamondChange(GameData.diamondCount + missionInfo.reward.rewardCount, (ondone) =>
                     {
                     });
-                if (!GameData.IsNeedPost)
-                {
-                    GameData.diamondCount += missionInfo.reward.rewardCount;
-                }
                 GameAnalytics.CoinBonusAnaytics(missionInfo.reward.rewardCount, CostType.Diamond, Umeng.GA.BonusSource.Task);
                 break;
             case MissionRewardType.Performance:
