@@ -45,6 +45,7 @@ public class Game
 
     public static void Main(string[] args)
     {
+        Debug.echo = true;
         var game = new Game(args);
         string line;
         while (!game.HasQuit && (line = Console.ReadLine()) != null)
@@ -140,7 +141,7 @@ public class Game
         return null;
     }
 
-    // What the screen shows: open menu and dialog, then each active label, sprite, slider and button.
+    // What the screen shows: open menu and dialog, then each active label, sprite, slider, toggle and button.
     public string Show()
     {
         var text = new StringBuilder();
@@ -159,6 +160,8 @@ public class Game
                     text.Append("sprite " + ShortName(go, all) + ": " + ((UISprite)c).spriteName + "\n");
                 else if (c is UISlider)
                     text.Append("slider " + ShortName(go, all) + ": " + ((UISlider)c).value.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+                else if (c is UIToggle)
+                    text.Append("toggle " + ShortName(go, all) + ": " + (((UIToggle)c).value ? "on" : "off") + "\n");
                 else if (c is UIButton)
                     text.Append("button " + ShortName(go, all) + ": " + (((UIButton)c).isEnabled ? "enabled" : "disabled") + "\n");
             }

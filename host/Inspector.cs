@@ -68,4 +68,57 @@ static class Inspector
                 return 30 + motor + grade * 0.8f;
         }
     }
+
+    // The ten add-up missions and the six daily ones (one level each): name, what counts, then for each
+    // level its total, reward and reward count.
+    static readonly object[][] addUpMissions =
+    {
+        new object[] { "初出茅庐", MissionInfoType.PassLevel, 1, MissionRewardType.Coin, 500, 10, MissionRewardType.Diamond, 10, 50, MissionRewardType.Diamond, 30 },
+        new object[] { "改装新手", MissionInfoType.UpdateMotor, 1, MissionRewardType.Coin, 300, 10, MissionRewardType.Diamond, 5, 30, MissionRewardType.Shield, 2 },
+        new object[] { "道具达人", MissionInfoType.BuyProp, 5, MissionRewardType.StartSprint, 1, 20, MissionRewardType.Reserve, 2 },
+        new object[] { "小有积蓄", MissionInfoType.GetCoin, 1000, MissionRewardType.Coin, 500, 10000, MissionRewardType.Diamond, 10 },
+        new object[] { "桶滚高手", MissionInfoType.Roller, 10, MissionRewardType.Coin, 500, 50, MissionRewardType.Performance, 1 },
+        new object[] { "螺旋高手", MissionInfoType.Spiral, 10, MissionRewardType.Coin, 500, 50, MissionRewardType.RevivalSprint, 1 },
+        new object[] { "击倒之王", MissionInfoType.Knocked, 10, MissionRewardType.Coin, 500, 100, MissionRewardType.Diamond, 20 },
+        new object[] { "赛场老将", MissionInfoType.PassLevel, 100, MissionRewardType.Diamond, 50 },
+        new object[] { "改装狂人", MissionInfoType.UpdateMotor, 50, MissionRewardType.Diamond, 20, 100, MissionRewardType.Diamond, 50 },
+        new object[] { "富甲一方", MissionInfoType.GetCoin, 50000, MissionRewardType.Diamond, 30 },
+    };
+    static readonly object[][] dailyMissions =
+    {
+        new object[] { "每日比赛", MissionInfoType.PassLevel, 1, MissionRewardType.Diamond, 2 },
+        new object[] { "每日金币", MissionInfoType.GetCoin, 500, MissionRewardType.Coin, 300 },
+        new object[] { "每日击倒", MissionInfoType.Knocked, 5, MissionRewardType.Coin, 300 },
+        new object[] { "每日桶滚", MissionInfoType.Roller, 3, MissionRewardType.Coin, 300 },
+        new object[] { "每日螺旋", MissionInfoType.Spiral, 3, MissionRewardType.Coin, 300 },
+        new object[] { "每日道具", MissionInfoType.BuyProp, 2, MissionRewardType.Shield, 1 },
+    };
+
+    public static MissionData Mission(MissionData mission, MissionType type, int index)
+    {
+        object[] m = (type == MissionType.Add_Up ? addUpMissions : dailyMissions)[index];
+        mission.missionIndex = index;
+        mission.type = type;
+        mission.missionName = (string)m[0];
+        mission.missinInfo = new MissionInfo[(m.Length - 2) / 3];
+        for (int level = 0; level < mission.missinInfo.Length; level++)
+        {
+            mission.missinInfo[level] = new MissionInfo
+            {
+                type = (MissionInfoType)m[1],
+                totalCount = (int)m[2 + level * 3],
+                reward = new MissionReward { type = (MissionRewardType)m[3 + level * 3], rewardCount = (int)m[4 + level * 3] }
+            };
+        }
+        return mission;
+    }
+
+    // The lottery: the two draws (cost type, cost, draws) and the prizes (name, kind, count, weight).
+    public static readonly LotteryCostType[] lotteryCostTypes = { LotteryCostType.Coin, LotteryCostType.Diamond };
+    public static readonly int[] lotteryCosts = { 1000, 100 };
+    public static readonly int[] lotteryCounts = { 1, 10 };
+    public static readonly string[] prizeNames = { "球棒", "铁链", "仙人掌" };
+    public static readonly LotteryType[] prizeTypes = { LotteryType.Weapon, LotteryType.Weapon, LotteryType.Weapon };
+    public static readonly int[] prizeCounts = { 0, 3, 3 };
+    public static readonly int[] prizeWeights = { 5, 35, 60 };
 }

@@ -52,6 +52,7 @@ partial class MenuScene
         GarageMenus();
         GarageDialogs();
         StoreRows();
+        MissionsSettingsLottery();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();
@@ -115,7 +116,6 @@ partial class MenuScene
         menuRoot.weaponController = controllers.AddComponent<WeaponSelectController>();
         menuRoot.weaponController.weapons = new WeaponData[0];
         menuRoot.missionController = controllers.AddComponent<AllMissionsController>();
-        menuRoot.missionController.addUpMissions = new MissionData[0];
         menuRoot.propInfo = controllers.AddComponent<PropSelectedInfo>();
         menuRoot.propInfo.propDatas = new PropData[0];
         menuRoot.propInfo.weaponController = menuRoot.weaponController;

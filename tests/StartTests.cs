@@ -44,7 +44,7 @@ public class StartTests : GameTest
             save.diamond = 56;
             save.userMotorDatas[2].islock = false;
             save.seasonDatas[0].checkpointDatas[0].playerRank = 1;
-            save.missionDatas[1].exeCount = 7;
+            save.missionDatas[1].missionLevel = 2;
         });
         var phone = new Phone(url, prefs);
         string screen = phone.Do("wait 2", "show");
@@ -55,7 +55,7 @@ public class StartTests : GameTest
         dynamic motors = phone.Get("GameData", "motorDatas");
         dynamic missions = phone.Get("GameData", "missionDatas");
         Assert.False((bool)motors[2].isLock);
-        Assert.Equal(7, (int)missions[1].exeCount);
+        Assert.Equal(2, (int)missions[1].missionLevel);
         phone.Dispose();
     }
 

@@ -1,4 +1,6 @@
 // Stand-in for NGUI's NGUITools: the helpers the scripts call (AddChild, Destroy, PlaySound, SetLayer).
+// PlaySound plays nothing; it records each clip in `played` for a test to read.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUITools
@@ -21,8 +23,11 @@ public static class NGUITools
         Object.Destroy(obj);
     }
 
+    public static readonly List<AudioClip> played = new List<AudioClip>();
+
     public static AudioSource PlaySound(AudioClip clip)
     {
+        played.Add(clip);
         return null;
     }
 
