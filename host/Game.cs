@@ -45,6 +45,7 @@ public class Game
 
     public static void Main(string[] args)
     {
+        Debug.echo = true;
         var game = new Game(args);
         string line;
         while (!game.HasQuit && (line = Console.ReadLine()) != null)

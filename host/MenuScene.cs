@@ -56,6 +56,7 @@ partial class MenuScene
         LevelInfoMenu();
         Weapons();
         Props();
+        MissionsSettingsLottery();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();
@@ -118,7 +119,6 @@ partial class MenuScene
         menuRoot.buyQueue.motorController = motorShow;
         menuRoot.weaponController = controllers.AddComponent<WeaponSelectController>();
         menuRoot.missionController = controllers.AddComponent<AllMissionsController>();
-        menuRoot.missionController.addUpMissions = new MissionData[0];
         menuRoot.propInfo = controllers.AddComponent<PropSelectedInfo>();
         menuRoot.propInfo.weaponController = menuRoot.weaponController;
 
