@@ -6,10 +6,11 @@ using static Build;
 partial class MenuScene
 {
     BuyMotorButton buyMotor;
+    GameObject garageCamera;
 
     void GarageModels()
     {
-        GameObject garage = Obj("Garage");
+        GameObject garage = Obj("Garage", ui);
         garage.layer = GARAGE;
         motorShow = garage.AddComponent<MotorShowController>();
         motorShow.Motors = new GameObject[GameData.motorCount];
@@ -25,6 +26,7 @@ partial class MenuScene
         manager.showController = motorShow;
 
         var camera = Add<MotorCameraController>("GarageCamera", garage);
+        garageCamera = camera.gameObject;
         camera.rootController = menuRoot;
         camera.motor = garage;
         camera.FullPos = Obj("FullPos", garage);

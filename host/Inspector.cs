@@ -218,4 +218,9 @@ static class Inspector
     public static readonly LotteryType[] prizeTypes = { LotteryType.Weapon, LotteryType.Weapon, LotteryType.Weapon };
     public static readonly int[] prizeCounts = { 0, 3, 3 };
     public static readonly int[] prizeWeights = { 5, 35, 60 };
+    // The loading screen's tips.
+    public static readonly string[] tips =
+    {
+        "长按氮气按钮可以持续加速", "升级赛车可以提高速度和刹车性能", "导弹会沿赛道追击前方的对手", "障碍模式中左右转向躲开障碍"
+    };
 }

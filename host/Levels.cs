@@ -5,6 +5,9 @@ using static Build;
 partial class MenuScene
 {
     SeasonShowController seasonShow;
+    GameObject levelTasks;
+    LevelInfo levelInfo;
+    RecordInfo recordInfo;
 
     void Seasons()
     {
@@ -130,7 +133,7 @@ partial class MenuScene
     {
         GameObject panel = Menu(MenuType.LEVEL_INFO);
         GameObject levelObject = Shared("LevelInfo", MenuType.LEVEL_INFO, MenuType.START_LOAD);
-        var info = levelObject.AddComponent<LevelInfo>();
+        var info = levelInfo = levelObject.AddComponent<LevelInfo>();
         info.showController = seasonShow;
         info.menuController = menuRoot;
         info.nameLabel = Label("LevelName", levelObject);
@@ -152,7 +155,7 @@ partial class MenuScene
         info.unLockLevelButton = unlock;
 
         GameObject recordObject = Shared("RecordInfo", MenuType.LEVEL_INFO, MenuType.START_LOAD);
-        var record = recordObject.AddComponent<RecordInfo>();
+        var record = recordInfo = recordObject.AddComponent<RecordInfo>();
         record.showController = seasonShow;
         record.typeLabel = Label("LevelType", recordObject);
         record.infoLabel = Label("LevelRule", recordObject);
@@ -163,7 +166,7 @@ partial class MenuScene
         for (int i = 0; i < 3; i++)
             record.stars[i] = Sprite("RankStar" + (i + 1), recordObject, "Star").gameObject;
 
-        GameObject tasks = Obj("Tasks", panel);
+        GameObject tasks = levelTasks = Obj("Tasks", panel);
         for (int i = 1; i <= GameData.levelTaskCount; i++)
         {
             var task = Add<TaskInfo>("Task" + i, tasks);

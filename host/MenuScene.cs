@@ -18,13 +18,21 @@ partial class MenuScene
     StoreBoardController store;
     StartButton startButton;
 
+    // The menu's objects all live under the UI root, which GameDataManager keeps across scenes: loading the
+    // menu again after a race finds it and makes no second copy; only its garage comes back into view.
     public void Build()
     {
-        var dataManager = Add<GameDataManager>("GameDataManager");
-        var billing = Add<BillingManager>(com.evlero.billing.BillingManager.receiver);
-        dataManager.billingManager = billing;
+        GameObject kept = EngineDriver.AllObjects().FirstOrDefault(go => go.name == "Garage");
+        if (kept != null)
+        {
+            kept.SetActive(true);
+            return;
+        }
         ui = Obj("UI");
         ui.layer = MENU;
+        var dataManager = Add<GameDataManager>("GameDataManager", ui);
+        var billing = Add<BillingManager>(com.evlero.billing.BillingManager.receiver, ui);
+        dataManager.billingManager = billing;
         dataManager.UI = ui;
         var camera = Add<UICamera>("UICamera", ui);
         camera.tag = "UICamera";
@@ -57,19 +65,20 @@ partial class MenuScene
         Weapons();
         Props();
         MissionsSettingsLottery();
+        Race();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();
         dialogRoot.Dialogs = Enum.GetValues(typeof(DialogType)).Cast<DialogType>().Where(t => t != DialogType.None)
             .Select(t => new DialogContainer { type = t, dialogItems = new[] { Dialog(t) } }).ToArray();
 
-        var uiManager = Add<MenuUIManager>("MenuUIManager");
+        var uiManager = Add<MenuUIManager>("MenuUIManager", ui);
         uiManager.menuRoot = menuRoot;
         uiManager.dialogRoot = dialogRoot;
         uiManager.loadRoot = Obj("Loading", ui);
         Sounds();
-        Add<CompetitionController>("CompetitionController");
-        Add<NoticeController>("NoticeController");
+        Add<CompetitionController>("CompetitionController", ui);
+        Add<NoticeController>("NoticeController", ui);
     }
 
     // The items a menu shows; the first is its own panel.
@@ -150,7 +159,7 @@ partial class MenuScene
         startButton.sideLight = Sprite("StartLight", start, "Button_Light").gameObject;
 
         MenuType[] withBack = Enum.GetValues(typeof(MenuType)).Cast<MenuType>()
-            .Where(t => t != MenuType.NONE && t != MenuType.MAIN && t != MenuType.START_LOAD).ToArray();
+            .Where(t => t < MenuType.START_LOAD && t != MenuType.NONE && t != MenuType.MAIN || t > MenuType.BACK_LOAD && t != MenuType.END_COMP).ToArray();
         GameObject back = Shared("BackButton", withBack);
         var backButton = back.AddComponent<BackButton>();
         back.AddComponent<UIButton>();
@@ -216,7 +225,7 @@ partial class MenuScene
 
     void Sounds()
     {
-        var sound = Add<SoundManager>("SoundManager");
+        var sound = Add<SoundManager>("SoundManager", ui);
         sound.audioListner = sound.gameObject.AddComponent<AudioListener>();
         sound.MenuBackGroundMusic = Add<AudioSource>("MenuMusic", sound.gameObject);
         sound.GameBackGroundMusic = Add<AudioSource>("GameMusic", sound.gameObject);

@@ -12,6 +12,7 @@ static partial class Scenes
         Layers();
         EngineDriver.RegisterScene("Logo", Logo);
         EngineDriver.RegisterScene("Menu", () => new MenuScene().Build());
+        LevelScene.Register();
         foreach (MotorType type in Enum.GetValues(typeof(MotorType)))
             EngineDriver.RegisterPrefab(type.ToString(), () => new GameObject("Model"));
     }

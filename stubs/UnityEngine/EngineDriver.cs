@@ -182,6 +182,7 @@ namespace UnityEngine
 
             float frameDelta = Time.deltaTime;
             fixedTime += frameDelta;
+            Component[] physics = null;
             while (fixedTime >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
             {
                 fixedTime -= Time.fixedDeltaTime;
@@ -191,12 +192,14 @@ namespace UnityEngine
                     if (b.started && b.isOn)
                         CallMessage(b, "FixedUpdate");
                 }
-                foreach (Component c in AllComponents().ToArray())
+                physics = physics ?? AllComponents().Where(c => c is Rigidbody || c is BoxCollider).ToArray();
+                foreach (Component c in physics)
                 {
                     var body = c as Rigidbody;
-                    if (body != null && body.gameObject.activeInHierarchy)
+                    if (body != null && !body.destroyed && body.gameObject.activeInHierarchy)
                         body.transform.position += body.velocity * Time.fixedDeltaTime;
                 }
+                Triggers.Step(physics.Where(c => !c.destroyed));
             }
             Time.deltaTime = frameDelta;
 

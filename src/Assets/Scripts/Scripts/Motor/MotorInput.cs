@@ -1,11 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// 赛车（玩家或AI）的输入与状态机
+/// 赛车（玩家或AI）的行驶状态与状态机
 /// </summary>
 public class MotorInput : MonoBehaviour
 {
     public MotorFSM fsm = new MotorFSM();
+
+    // 速度（每秒前进的距离）
+    public float speed;
+
+    // 起跑后沿赛道跑过的距离
+    public float distance;
+
+    // 离赛道中线的横向位置
+    public float lateral;
+
+    // 淘汰赛中已被淘汰
+    public bool isOut;
 }
 
 public class MotorFSM
@@ -15,13 +27,16 @@ public class MotorFSM
         CRASH
     }
 
-    public bool isCrashed;
+    // 撞车后停下的时间
+    public const float crashTime = 2f;
+
+    public float crashLeft;
 
     public void processEvent(Event e, object data)
     {
         if (e == Event.CRASH)
         {
-            isCrashed = true;
+            crashLeft = crashTime;
         }
     }
 }

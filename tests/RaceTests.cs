@@ -1,0 +1,178 @@
+// J21-J24: a race from the props menu to its result, the controls, pause and the way back.
+using System.Collections.Generic;
+using Xunit;
+
+public class RaceTests : GameTest
+{
+    // A returning player with motor 0 in the garage (motor 9 owned, so no promotion moves the garage)
+    // starts level 1-1, or the level given, up to the countdown.
+    Phone Race(System.Action<AllInfo.UserAllDatas> change = null, string level = "Level1-1", bool manualAttack = false)
+    {
+        Phone phone = Returning(save =>
+        {
+            save.userMotorDatas[9].islock = false;
+            save.seasonDatas[0].checkpointDatas[1].isLock = false;
+            save.seasonDatas[0].checkpointDatas[2].isLock = false;
+            if (change != null)
+                change(save);
+        });
+        if (manualAttack)
+            phone.Do("tap OptionButton", "tap AutoAttackToggle", "tap BackButton");
+        phone.Do("tap StartButton", "tap " + level, "tap StartButton", "tap StartButton", "tap StartButton");
+        return phone;
+    }
+
+    static dynamic Level(Phone phone)
+    {
+        return phone.Get("GameData", "selectedLevel");
+    }
+
+    [Fact]
+    public void StartingARaceLoadsTheLevelCountsDownAndShowsTheControls()
+    {
+        Phone phone = Race();
+        Assert.Contains("menu: COUNT_DOWN", phone.Do("show"));
+        Assert.Contains("sprite CountDown3: CountDown_3", phone.Do("wait 1", "show"));
+        Assert.Contains("sprite CountDown1: CountDown_1", phone.Do("wait 2", "show"));
+        string hud = phone.Do("wait 3", "show");
+        Assert.Contains("menu: BUTTON_PLAY", hud);
+        Assert.Contains("button TurnLeftButton: enabled", hud);
+        Assert.Contains("button NitrogenButton: enabled", hud);
+        Assert.True((bool)phone.Get("GameData", "isStartToPlay"));
+        Assert.True((float)Level(phone).CurrentTime > 0);
+        Assert.Empty((List<string>)phone.Get("UnityEngine.Debug", "errors"));
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void TheControlsSteerBrakeSpeedUpAttackFireAndChangeTheCamera()
+    {
+        Phone phone = Race(save => { save.diamond = 7; save.propDatas[6].propCount = 1; }, "Level1-1", true);
+        phone.Do("wait 5.5");
+        Assert.False((bool)phone.Get("GameData", "isAutoAttack"));
+        phone.Do("tap UseWeaponButton");
+        Assert.Equal(1, (int)Level(phone).KnockedCount);
+        phone.Do("wait 2");
+        phone.Do("press TurnLeftButton");
+        Assert.True((bool)phone.Get("GameData", "isTurnLeft"));
+        phone.Do("release TurnLeftButton");
+        Assert.False((bool)phone.Get("GameData", "isTurnLeft"));
+
+        int speed = (int)Level(phone).CurrentSpeed;
+        phone.Do("press BrakeButton");
+        Assert.True((int)Level(phone).CurrentSpeed < speed);
+        float nitrogen = (float)Level(phone).CurrentNitrogenCount;
+        phone.Do("release BrakeButton", "tap NitrogenButton");
+        Assert.True((int)Level(phone).CurrentSpeed > speed);
+        Assert.True((float)Level(phone).CurrentNitrogenCount < nitrogen);
+
+        Assert.Contains("button UseMissileButton: disabled", phone.Do("tap UseMissileButton", "show"));
+        Assert.Equal(0, (int)((dynamic)phone.Get("GameData", "propDatas"))[6].propCount);
+        Assert.Contains("button UseMissileButton: enabled", phone.Do("wait 2", "show"));
+        Assert.Equal(2, (int)Level(phone).KnockedCount);
+        phone.Do("tap UseMissileButton");
+        Assert.Equal(2, (int)phone.Get("GameData", "diamondCount"));
+        phone.Do("wait 2");
+        Assert.Contains("dialog: BigSpree", phone.Do("tap UseMissileButton", "show"));
+        Assert.Equal(0f, (float)phone.Get("UnityEngine.Time", "timeScale"));
+        phone.Do("tap BigSpreeCloseButton", "tap BuyFailCloseButton");
+        Assert.Equal(1f, (float)phone.Get("UnityEngine.Time", "timeScale"));
+
+        phone.Do("tap CameraButton");
+        Assert.NotNull(phone.Call("UnityEngine.GameObject", "Find", "TopCamera"));
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void PauseResumeResetRestartAndBackToTheLevels()
+    {
+        Phone phone = Race();
+        phone.Do("wait 6");
+        Assert.Contains("menu: PAUSE", phone.Do("tap PauseButton", "show"));
+        float time = (float)Level(phone).CurrentTime;
+        phone.Do("wait 2");
+        Assert.Equal(time, (float)Level(phone).CurrentTime);
+        Assert.Contains("menu: BUTTON_PLAY", phone.Do("tap ResumeButton", "show"));
+        Assert.True((float)Level(phone).CurrentTime > time);
+
+        phone.Do("tap PauseButton", "tap ResetButton");
+        Assert.True((bool)Level(phone).isResetGame);
+        Assert.Equal(1f, (float)phone.Get("UnityEngine.Time", "timeScale"));
+
+        phone.Do("tap PauseButton", "tap RestartButton");
+        Assert.Contains("menu: COUNT_DOWN", phone.Do("wait 1", "show"));
+        Assert.True((float)Level(phone).CurrentTime == 0);
+
+        phone.Do("wait 6", "tap PauseButton", "tap BackMainButton", "wait 1");
+        Assert.Contains("menu: LEVEL", phone.Do("show"));
+        Assert.False((bool)phone.Get("GameData", "isStartToPlay"));
+        Assert.Null(phone.Call("UnityEngine.GameObject", "Find", "PlayExeMessage"));
+        Assert.Single((IEnumerable<dynamic>)phone.Call("UnityEngine.EngineDriver", "AllObjects"), go => go.name == "UI");
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void FinishingShowsTheResultSavesItAndOpensTheNextLevel()
+    {
+        Phone phone = Race(save => { save.gold = 100; save.userMotorDatas[10].islock = false; save.motorShowIndex = 10; });
+        string over = phone.Do("wait 45", "show");
+        Assert.Contains("menu: OVER", over);
+        Assert.Contains("label OverRank: 第一名", over);
+        Assert.Contains("sprite OverRankStar3: Star", over);
+        Assert.Contains("sprite BestRecord: Tag_New_Record", over);
+        dynamic level = Level(phone);
+        Assert.Contains("label OverTime: " + phone.Call("CommonUtil", "GetFormatTime", (float)level.OverTime), over);
+        int coins = (int)phone.Get("GameData", "goldCount") - 100;
+        Assert.Contains("label OverCoins: " + coins, over);
+        Assert.True(coins > 0);
+        dynamic saved = ((dynamic)phone.Get("GameData", "seasonDatas"))[0].levelDatas[0];
+        Assert.Equal(1, (int)saved.playerRank);
+        Assert.Equal((float)level.OverTime, (float)saved.recordTime);
+        Assert.Equal(1, (int)Saved("seasonDatas")[0]["checkpointDatas"][0]["playerRank"]);
+        Assert.Equal(100 + coins, (int)Saved("gold"));
+        Assert.True((int)((dynamic)phone.Get("GameData", "missionDatas"))[3].exeCount > 0);
+
+        Assert.Contains("menu: COUNT_DOWN", phone.Do("tap NextLevelButton", "wait 1", "show"));
+        Assert.Equal(1, (int)Level(phone).levelIndex);
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void ASlowerRaceKeepsTheBestRecordAndALostOneShowsNoStars()
+    {
+        Phone phone = Race(save =>
+        {
+            save.seasonDatas[0].checkpointDatas[0].playerRank = 1;
+            save.seasonDatas[0].checkpointDatas[0].recordTime = 30f;
+            save.userMotorDatas[1].islock = false;
+            save.userMotorDatas[1].isHired = true;
+            save.userMotorDatas[1].hiredTimes = 1;
+            save.motorShowIndex = 1;
+        }, "Level1-1", true);
+        phone.Do("wait 6", "press BrakeButton");
+        string over = phone.Do("wait 150", "show");
+        Assert.Contains("sprite FailTitle: Title_Fail", over);
+        Assert.DoesNotContain("OverRankStar", over);
+        Assert.DoesNotContain("BestRecord", over);
+        dynamic saved = ((dynamic)phone.Get("GameData", "seasonDatas"))[0].levelDatas[0];
+        Assert.Equal(1, (int)saved.playerRank);
+        Assert.Equal(30f, (float)saved.recordTime);
+        dynamic motors = phone.Get("GameData", "motorDatas");
+        Assert.Equal(0, (int)motors[1].hiredTimes);
+        Assert.True((bool)motors[1].isLock);
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void AKnockoutEndsWhenThePlayerIsKnockedOut()
+    {
+        Phone phone = Race(null, "Level1-2", true);
+        phone.Do("wait 6", "press BrakeButton");
+        Assert.Contains("menu: KNOCKED", phone.Do("wait 24", "show"));
+        string over = phone.Do("wait 3", "show");
+        Assert.Contains("menu: OVER", over);
+        Assert.Contains("label OverRank: 第六名", over);
+        Assert.Contains("sprite FailTitle: Title_Fail", over);
+        phone.Dispose();
+    }
+}
