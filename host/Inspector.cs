@@ -223,4 +223,14 @@ static class Inspector
     {
         "长按氮气按钮可以持续加速", "升级赛车可以提高速度和刹车性能", "导弹会沿赛道追击前方的对手", "障碍模式中左右转向躲开障碍"
     };
+
+    // The menu guide's steps and their hints.
+    public static readonly GuideType[] guideSteps =
+    {
+        GuideType.UPDATE_MOTOR, GuideType.END_UPDATE_MOTOR, GuideType.START_SELECT_WEAPON, GuideType.END_SELECT_WEAPON
+    };
+    public static readonly string[] guideHints =
+    {
+        "点击一项性能免费升级", "升级完成！去比赛前的武器界面选一件武器", "点击购买一件武器，新手免费", "武器已选好，引导完成！"
+    };
 }

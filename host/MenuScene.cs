@@ -66,6 +66,7 @@ partial class MenuScene
         Props();
         MissionsSettingsLottery();
         Race();
+        Guide();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();

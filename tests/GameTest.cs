@@ -34,6 +34,7 @@ public class GameTest : IDisposable
         UserAllInfo.allInfo.username = Phone.Imsi;
         UserAllInfo.allInfo.pwd = Phone.Imei;
         UserAllInfo.allInfo.SettingDatas.isFirstIntoGame = false;
+        UserAllInfo.allInfo.SettingDatas.isNeedMenuGuide = false;
         change(UserAllInfo.allInfo);
         Phone.Post(url, "PostAllInfo", JsonConvert.SerializeObject(UserAllInfo.allInfo));
     }

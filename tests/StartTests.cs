@@ -95,8 +95,7 @@ public class StartTests : GameTest
     [Fact]
     public void BackKeyOnTheMainMenuAsksToLeaveAndItsConfirmQuits()
     {
-        var phone = new Phone(url, prefs);
-        phone.Do("wait 1");
+        Phone phone = Returning(save => { });
         Assert.Contains("dialog: MotorPromo", phone.Do("key escape", "show"));
         phone.Do("tap MotorPromoCloseButton");
         Assert.Contains("dialog: BigSpree", phone.Do("show"));
