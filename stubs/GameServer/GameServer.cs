@@ -2,7 +2,8 @@
 // HTTP server on 127.0.0.1 that lets the scripts run. It takes the form WebManager posts (A: the
 // action, P: its arguments as a JSON array, username, pwd) and answers {"message": ..., "result": ...},
 // leaving "result" out where there is nothing to return. It keeps each player's save (UserAllInfo) in
-// memory by username and pwd, and applies the change actions to it.
+// memory by username and pwd, and applies the change actions to it. The online actions are in
+// GameServer.Online.cs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,7 +14,7 @@ using System.Threading;
 using System.Web;
 using Newtonsoft.Json.Linq;
 
-public class GameServer
+public partial class GameServer
 {
     readonly HttpListener listener = new HttpListener();
     readonly Dictionary<string, JObject> players = new Dictionary<string, JObject>();
@@ -26,6 +27,7 @@ public class GameServer
 
     public GameServer()
     {
+        LoadServerData();
         changes = new Dictionary<string, Action<JObject, JArray>>
         {
             { "GoldChange", (d, p) => d["gold"] = p[0] },
@@ -51,6 +53,7 @@ public class GameServer
             { "UnlockCheckpoint", (d, p) => { Set(Level(d, p[0], (int)p[1]), "isLock", p[2], "isNew", true); d["diamond"] = p[3]; } },
             { "DiamondBuyGold", (d, p) => { d["diamond"] = p[0]; d["gold"] = p[1]; } },
             { "CheckpointEnd", CheckpointEnd },
+            { "CompetitionEnd", CompetitionEnd },
             { "LoginCountChange", (d, p) => Set(d, "loginCount", p[0], "getrewardyear", p[1], "getrewardweekofyear", p[2], "getrewarddayofweek", p[3]) },
             { "BuyLargeSpree", (d, p) => { Item(d, "weaponDatas", 3)["weaponCount"] = p[0]; Props(d, p, 1, 6, 1, 5); } },
             { "MissileSpree", (d, p) => Props(d, p, 0, 6, 3, 4) },
@@ -134,7 +137,7 @@ public class GameServer
         }
         Action<JObject, JArray> change;
         if (!changes.TryGetValue(action, out change))
-            return null;
+            return Online(action, p, player, data);
         if (data == null)
             return Message("not exist");
         change(data, p);
@@ -212,5 +215,15 @@ public class GameServer
         Item(d, "weaponDatas", p[14])["weaponCount"] = p[15];
         Item(d, "propDatas", 6)["propCount"] = p[17];
         Set(d, "gold", p[2], "diamond", p[18]);
+    }
+
+    // gold, props 1-5, motorindex, hiredTimes, weaponindex, weaponCount, motor locked, diamond, prop 6
+    static void CompetitionEnd(JObject d, JArray p)
+    {
+        Props(d, p, 1, 1, 2, 3, 4, 5);
+        Set(Item(d, "userMotorDatas", p[6]), "hiredTimes", p[7], "isHired", (int)p[7] > 0, "islock", p[10]);
+        Item(d, "weaponDatas", p[8])["weaponCount"] = p[9];
+        Item(d, "propDatas", 6)["propCount"] = p[12];
+        Set(d, "gold", p[0], "diamond", p[11]);
     }
 }
