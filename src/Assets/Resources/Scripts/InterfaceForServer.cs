@@ -2017,6 +2017,7 @@ public class InterfaceForServer : MonoBehaviour {
 					webItem.P = new JArray(nickName);
 					webItem.CallBack = (WebItem callback) =>
 					{
+						if (callback.Success) {
 						JObject result = JObject.Parse(callback.content);
 						string message = result["message"].ToString();
 						if (message.Equals("existNickName"))
@@ -2026,6 +2027,7 @@ public class InterfaceForServer : MonoBehaviour {
 						else {
 							GameData.existNickName = false;
 							UserAllInfo.allInfo.nickname = CompetitionController.instance.nickName = nickName;
+						}
 						}
 						if (callback.Success)
 						{
@@ -2057,6 +2059,7 @@ public class InterfaceForServer : MonoBehaviour {
 			webItem.P = new JArray(nickName);
 			webItem.CallBack = (WebItem callback) =>
 			{
+				if (callback.Success) {
 				JObject result = JObject.Parse(callback.content);
 				string message = result["message"].ToString();
 				if (message.Equals("existNickName"))
@@ -2066,6 +2069,7 @@ public class InterfaceForServer : MonoBehaviour {
 				else {
 					GameData.existNickName = false;
 					UserAllInfo.allInfo.nickname = CompetitionController.instance.nickName = nickName;
+				}
 				}
 				if (callback.Success)
 				{

@@ -33,6 +33,7 @@ public class NoticeInfoDialogController : MonoBehaviour
 		}
 
 		body.text = NoticeController.instance.noticeDatas[0].noticeContent;
+		NoticeInfoTitleButton.NOWPOS = 0;
 		
 		for (int i = 0; i < NoticeController.instance.noticeDatas.Length; i++) {
 			GameObject prefabsObj = NGUITools.AddChild(TitleGrid,(GameObject)Resources.Load("NoticeInfoTitle"));

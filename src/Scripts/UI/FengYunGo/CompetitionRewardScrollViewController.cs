@@ -17,6 +17,11 @@ public class CompetitionRewardScrollViewController : MonoBehaviour
 		if (GameData.nowCompetitionArrayPostion == -1)
 			return;
 
+		CompetitionReward[] award = CompetitionController.instance.competitions [GameData.nowCompetitionArrayPostion].award;
+		awardList = new ArrayList[award.Length];
+		for (int i = 0; i < award.Length; i++) {
+			awardList [i] = new ArrayList { CommonUtil.getRewardByType (award [i].awardtype, award [i].awardcount) };
+		}
 		for (int i = 0; i < awardList.Length; i++) {
 			if (CompetitionController.instance.competitions [GameData.nowCompetitionArrayPostion].award [i].ranking == 0) {
 				for (int j = 0; j < awardList [i].Count; j++) {
