@@ -127,13 +127,20 @@ public class Game
     }
 
     // An object by name, or by the end of its path ("Parent/Name") where a name repeats; active ones first.
+    // NAME#N is the Nth of the objects so named (copies of a prefab in a grid).
     static GameObject Find(string name, out string problem)
     {
         problem = null;
+        int nth = 0;
+        int hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+            name = name.Substring(0, hash);
         List<GameObject> found = EngineDriver.AllObjects().Where(go => go.name == name || go.Path().EndsWith("/" + name)).ToList();
         List<GameObject> active = found.Where(go => go.activeInHierarchy).ToList();
         if (active.Count > 0)
             found = active;
+        if (nth > 0 && nth <= found.Count)
+            return found[nth - 1];
         if (found.Count == 1)
             return found[0];
         problem = found.Count == 0 ? "no object " + name : name + " is ambiguous: " + string.Join(", ", found.Select(go => go.Path()));
@@ -168,13 +175,14 @@ public class Game
         return text.ToString();
     }
 
-    // The object's name, with as much of its path as makes it unique.
+    // The object's name, with as much of its path as makes it unique (or tells copies from the rest).
     static string ShortName(GameObject go, List<GameObject> all)
     {
         string path = go.Path();
         string name = go.name;
         int cut = path.Length - name.Length;
-        while (cut > 0 && all.Count(g => g.Path() == name || g.Path().EndsWith("/" + name)) > 1)
+        int copies = all.Count(g => g.Path() == path);
+        while (cut > 0 && all.Count(g => g.Path() == name || g.Path().EndsWith("/" + name)) > copies)
         {
             cut = path.LastIndexOf('/', cut - 2) + 1;
             name = path.Substring(cut);

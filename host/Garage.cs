@@ -44,7 +44,7 @@ partial class MenuScene
         garageButton.gameObject.AddComponent<UIButton>();
 
         GameObject garage = Menu(MenuType.GARAGE);
-        var view = Add<MotorViewButton>("MotorViewButton", garage);
+        var view = Shared("MotorViewButton", MenuType.GARAGE, MenuType.COMPETITIONSELECTMOTOR).AddComponent<MotorViewButton>();
         view.rootController = menuRoot;
         view.showController = motorShow;
 

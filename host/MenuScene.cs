@@ -56,6 +56,7 @@ partial class MenuScene
         LevelInfoMenu();
         Weapons();
         Props();
+        Online();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();

@@ -14,6 +14,7 @@ static partial class Scenes
         EngineDriver.RegisterScene("Menu", () => new MenuScene().Build());
         foreach (MotorType type in Enum.GetValues(typeof(MotorType)))
             EngineDriver.RegisterPrefab(type.ToString(), () => new GameObject("Model"));
+        OnlinePrefabs();
     }
 
     static void Logo()

@@ -43,9 +43,9 @@ public class GameTest : IDisposable
         return Phone.Post(url, "GetAllInfo")["result"][key];
     }
 
-    // A returning player's start, signed in today already and past the offers shown on entry (the big
-    // spree and a motor promotion).
-    protected Phone Returning(Action<UserAllDatas> change, bool pastOffers = true)
+    // A returning player's start, signed in today already: the server's notices and the offers (the big
+    // spree and a motor promotion) show on entry.
+    protected Phone Entering(Action<UserAllDatas> change)
     {
         DateTime today = server.Clock();
         ServerSave(save =>
@@ -57,6 +57,14 @@ public class GameTest : IDisposable
         });
         var phone = new Phone(url, prefs);
         phone.Do("wait 1");
+        return phone;
+    }
+
+    // The same past the notices, and past the offers unless asked.
+    protected Phone Returning(Action<UserAllDatas> change, bool pastOffers = true)
+    {
+        Phone phone = Entering(change);
+        phone.Do("tap CloseNoticeInfoButton");
         if (pastOffers)
             phone.Do("tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
         return phone;

@@ -6,8 +6,6 @@
 // is kept in memory in an online record: nickname, phone, address, the codes used, and per competition
 // the best time, its motor, whether first, and whether the reward was taken. Rewards taken (GetAward, a
 // gift code) are added to the player's save too, as the client adds them to its own data.
-// ServerData.json has no notices yet: the game's answer to notices on entry
-// (DialogRootController.TimeToShowNoticeInfo) needs the main menu's ShowNoticeInfoButton (J31).
 using System;
 using System.Collections.Generic;
 using System.IO;
