@@ -67,6 +67,7 @@ partial class MenuScene
         MissionsSettingsLottery();
         Race();
         Guide();
+        Online();
 
         menuRoot.Menus = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.NONE)
             .Select(t => new MenuContainer { type = t, menuItems = Items(t).ToArray() }).ToArray();

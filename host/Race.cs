@@ -125,6 +125,6 @@ partial class MenuScene
         over.nextButton = Add<NextLevelButton>("NextLevelButton", panel).gameObject;
         over.nextButton.AddComponent<UIButton>();
         over.lights = new[] { Obj("OverLight1", panel), Obj("OverLight2", panel) };
-        over.bestRecord = Sprite("BestRecord", panel, "Tag_New_Record").gameObject;
+        over.bestRecord = Sprite("OverBestRecord", panel, "Tag_New_Record").gameObject;
     }
 }

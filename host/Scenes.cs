@@ -15,6 +15,7 @@ static partial class Scenes
         LevelScene.Register();
         foreach (MotorType type in Enum.GetValues(typeof(MotorType)))
             EngineDriver.RegisterPrefab(type.ToString(), () => new GameObject("Model"));
+        OnlinePrefabs();
     }
 
     static void Logo()

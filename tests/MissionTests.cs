@@ -23,7 +23,7 @@ public class MissionTests : GameTest
     {
         phone.Dispose();
         phone = new Phone(url, prefs);
-        phone.Do("wait 1", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
+        phone.Do("wait 1", "tap CloseNoticeInfoButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
         return phone;
     }
 

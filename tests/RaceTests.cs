@@ -119,7 +119,7 @@ public class RaceTests : GameTest
         Assert.Contains("menu: OVER", over);
         Assert.Contains("label OverRank: 第一名", over);
         Assert.Contains("sprite OverRankStar3: Star", over);
-        Assert.Contains("sprite BestRecord: Tag_New_Record", over);
+        Assert.Contains("sprite OverBestRecord: Tag_New_Record", over);
         dynamic level = Level(phone);
         Assert.Contains("label OverTime: " + phone.Call("CommonUtil", "GetFormatTime", (float)level.OverTime), over);
         int coins = (int)phone.Get("GameData", "goldCount") - 100;
@@ -153,7 +153,7 @@ public class RaceTests : GameTest
         string over = phone.Do("wait 150", "show");
         Assert.Contains("sprite FailTitle: Title_Fail", over);
         Assert.DoesNotContain("OverRankStar", over);
-        Assert.DoesNotContain("BestRecord", over);
+        Assert.DoesNotContain("OverBestRecord", over);
         dynamic saved = ((dynamic)phone.Get("GameData", "seasonDatas"))[0].levelDatas[0];
         Assert.Equal(1, (int)saved.playerRank);
         Assert.Equal(30f, (float)saved.recordTime);
