@@ -79,7 +79,7 @@ partial class MenuScene
         uiManager.dialogRoot = dialogRoot;
         uiManager.loadRoot = Obj("Loading", ui);
         Sounds();
-        Add<CompetitionController>("CompetitionController", ui);
+        Add<CompetitionController>("CompetitionController", ui).compLevelData = competitionLevel;
         Add<NoticeController>("NoticeController", ui);
     }
 

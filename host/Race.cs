@@ -5,6 +5,8 @@ using static Build;
 
 partial class MenuScene
 {
+    LevelData competitionLevel;
+
     void Race()
     {
         GameObject loaderObject = Shared("Loader", MenuType.LEVEL_INFO, MenuType.START_LOAD);
@@ -88,6 +90,39 @@ partial class MenuScene
         Label("KnockedLabel", Menu(MenuType.KNOCKED), "你被淘汰了");
         Label("BackLoadLabel", Menu(MenuType.BACK_LOAD), "返回菜单...");
         Over();
+        CompetitionEnd();
+    }
+
+    // A competition's race: the level the server's competition fills in, and its result.
+    void CompetitionEnd()
+    {
+        competitionLevel = Add<LevelData>("CompetitionLevel", ui);
+        competitionLevel.isNeedUpdate = false;
+        competitionLevel.playerCount = new[] { 6, 5, 4 };
+        competitionLevel.positionTimes = new[] { 90f, 105f, 120f };
+        competitionLevel.tasks = new[] { new LevelTask(), new LevelTask() };
+        competitionLevel.startValue = 30;
+        competitionLevel.aiInfos = new LevelAIInfo[0];
+
+        GameObject panel = Menu(MenuType.END_COMP);
+        var end = panel.AddComponent<EndCompInfo>();
+        end.weaponController = menuRoot.weaponController;
+        end.motorController = motorShow;
+        end.missionController = menuRoot.missionController;
+        end.seasonController = seasonShow;
+        end.successGO = Obj("CompSuccess", panel);
+        end.successLabel = Sprite("CompSuccessTitle", end.successGO, "Title_Win").gameObject;
+        end.successBG = Obj("CompSuccessBG", end.successGO);
+        end.successLight = Obj("CompSuccessLight", end.successGO);
+        end.successStars = Obj("CompSuccessStars", end.successGO);
+        end.rankLabel = Label("CompRank", panel);
+        end.timeLabel = Label("CompTime", panel);
+        end.coinCountLabel = Label("CompCoins", panel);
+        end.backButton = Button("CompBackButton", panel, On(dialogRoot, "BackToMain")).gameObject;
+        end.restartButton = Add<RestartButton>("CompRestartButton", panel).gameObject;
+        end.restartButton.AddComponent<UIButton>();
+        Label("CompRestartLabel", end.restartButton);
+        end.lights = new[] { Obj("CompLight1", panel), Obj("CompLight2", panel) };
     }
 
     void Over()

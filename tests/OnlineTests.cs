@@ -61,7 +61,7 @@ public class OnlineTests : GameTest
     public void ACompetitionShowsItsDetailsRewardTableAndRanking()
     {
         Phone.Post(url, "PostCompetitionInfo", 1, 100f, 2, 0);
-        Phone phone = Competitions(save => { });
+        Phone phone = Competitions(save => save.userMotorDatas[9].islock = false);
         string details = phone.Do("tap CompetitionSummary#1", "wait 1", "show");
         Assert.Contains("menu: COMPETITIONDETAILS", details);
         Assert.Contains("label LeftTime: 比赛剩余 6 天 23 小时", details);
@@ -79,6 +79,17 @@ public class OnlineTests : GameTest
 
         Assert.Contains("menu: COMPETITIONSELECTMOTOR", phone.Do("tap BackButton", "tap StartCompetitionButton", "show"));
         Assert.True((bool)phone.Get("GameData", "isLoadComp"));
+
+        // race in it: END_COMP shows the result and posts it
+        phone.Do("tap StartButton", "tap StartButton");
+        Assert.Contains("label CurrentName: 城市风云赛", phone.Do("wait 6", "tap PauseButton", "show"));
+        string end = phone.Do("tap ResumeButton", "wait 80", "show");
+        Assert.Contains("menu: END_COMP", end);
+        dynamic level = phone.Get("GameData", "selectedLevel");
+        Assert.Contains("label CompTime: " + phone.Call("CommonUtil", "GetFormatTime", (float)level.OverTime), end);
+        Assert.Contains("label CompRank: 第" + phone.Call("CommonUtil", "GetChineseNum", (int)level.OverRank) + "名", end);
+        Assert.Equal((float)level.OverTime, (float)Phone.Post(url, "GetPlayerRanking", 1)["result"][1], 2);
+        Assert.Contains("menu: MAIN", phone.Do("tap CompBackButton", "wait 1", "show"));
         phone.Dispose();
     }
 

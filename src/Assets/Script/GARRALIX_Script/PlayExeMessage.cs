@@ -59,7 +59,7 @@ public class PlayExeMessage : MonoBehaviour
         {
             racers[i] = ((GameObject)Instantiate(aiMotor.gameObject)).GetComponent<MotorInput>();
             racers[i].gameObject.SetActive(true);
-            int aiLevel = i - 1 < level.aiInfos.Length ? level.aiInfos[i - 1].aiLevel : i + level.seasonIndex;
+            int aiLevel = i - 1 < level.aiInfos.Length && level.aiInfos[i - 1] != null ? level.aiInfos[i - 1].aiLevel : i + level.seasonIndex;
             racers[i].speed = aiBaseSpeed + aiLevel * 3;
             racers[i].distance = (racers.Length - i) * 4;
         }
