@@ -157,33 +157,34 @@ public class Game
         if (DialogRootController.instance != null)
             text.Append("dialog: " + DialogRootController.instance.CurrentType() + "\n");
         List<GameObject> all = EngineDriver.AllObjects().ToList();
+        List<string> paths = all.Select(g => g.Path()).ToList();
         foreach (GameObject go in all.Where(g => g.activeInHierarchy))
         {
             foreach (Component c in go.GetComponents<Component>())
             {
                 if (c is UILabel)
-                    text.Append("label " + ShortName(go, all) + ": " + ((UILabel)c).text + "\n");
+                    text.Append("label " + ShortName(go, paths) + ": " + ((UILabel)c).text + "\n");
                 else if (c is UISprite)
-                    text.Append("sprite " + ShortName(go, all) + ": " + ((UISprite)c).spriteName + "\n");
+                    text.Append("sprite " + ShortName(go, paths) + ": " + ((UISprite)c).spriteName + "\n");
                 else if (c is UIToggle)
-                    text.Append("toggle " + ShortName(go, all) + ": " + (((UIToggle)c).value ? "on" : "off") + "\n");
+                    text.Append("toggle " + ShortName(go, paths) + ": " + (((UIToggle)c).value ? "on" : "off") + "\n");
                 else if (c is UISlider)
-                    text.Append("slider " + ShortName(go, all) + ": " + ((UISlider)c).value.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+                    text.Append("slider " + ShortName(go, paths) + ": " + ((UISlider)c).value.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
                 else if (c is UIButton)
-                    text.Append("button " + ShortName(go, all) + ": " + (((UIButton)c).isEnabled ? "enabled" : "disabled") + "\n");
+                    text.Append("button " + ShortName(go, paths) + ": " + (((UIButton)c).isEnabled ? "enabled" : "disabled") + "\n");
             }
         }
         return text.ToString();
     }
 
     // The object's name, with as much of its path as makes it unique (or tells copies from the rest).
-    static string ShortName(GameObject go, List<GameObject> all)
+    static string ShortName(GameObject go, List<string> paths)
     {
         string path = go.Path();
         string name = go.name;
         int cut = path.Length - name.Length;
-        int copies = all.Count(g => g.Path() == path);
-        while (cut > 0 && all.Count(g => g.Path() == name || g.Path().EndsWith("/" + name)) > copies)
+        int copies = paths.Count(p => p == path);
+        while (cut > 0 && paths.Count(p => p == name || p.EndsWith("/" + name)) > copies)
         {
             cut = path.LastIndexOf('/', cut - 2) + 1;
             name = path.Substring(cut);

@@ -70,4 +70,13 @@ public class GameTest : IDisposable
             phone.Do("tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
         return phone;
     }
+
+    // A new start of the game on the same phone, past the notice and the offers shown on entry.
+    protected Phone Restart(Phone phone)
+    {
+        phone.Dispose();
+        phone = new Phone(url, prefs);
+        phone.Do("wait 1", "tap CloseNoticeInfoButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
+        return phone;
+    }
 }

@@ -19,14 +19,6 @@ public class MissionTests : GameTest
         ((dynamic)phone.Get("MenuRootController", "instance")).missionController.UpdateAllMissions();
     }
 
-    Phone Restart(Phone phone)
-    {
-        phone.Dispose();
-        phone = new Phone(url, prefs);
-        phone.Do("wait 1", "tap CloseNoticeInfoButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton");
-        return phone;
-    }
-
     [Fact]
     public void RacesUpgradesAndPurchasesCountAndADoneMissionsRewardIsReceived()
     {

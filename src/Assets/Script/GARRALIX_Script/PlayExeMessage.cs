@@ -67,8 +67,7 @@ public class PlayExeMessage : MonoBehaviour
         {
             Place(racer);
         }
-        float capacity = GameData.selectedProp.isReserve ? 200 : 100;
-        level.CurrentNitrogenCount = Mathf.Clamp(GameData.selectedProp.nitrogenValue * (GameData.selectedProp.isReserve ? 2 : 1), 0, capacity);
+        level.CurrentNitrogenCount = Mathf.Clamp(GameData.selectedProp.nitrogenValue * (GameData.selectedProp.isReserve ? 2 : 1), 0, NitrogenCapacity());
         MenuRootController.instance.ShowMenu(MenuType.COUNT_DOWN);
         InvokeRepeating("CountDown", 1f, 1f);
     }
@@ -164,7 +163,7 @@ public class PlayExeMessage : MonoBehaviour
         }
         if (GameData.selectedProp.isAutoNitrogen)
         {
-            level.CurrentNitrogenCount = Mathf.Min(GameData.selectedProp.isReserve ? 200 : 100, level.CurrentNitrogenCount + dt);
+            level.CurrentNitrogenCount = Mathf.Min(NitrogenCapacity(), level.CurrentNitrogenCount + dt);
         }
         if (isBraking)
         {
@@ -180,6 +179,12 @@ public class PlayExeMessage : MonoBehaviour
         {
             player.lateral = Mathf.Min(roadHalfWidth, player.lateral + turnSpeed * dt);
         }
+    }
+
+    // 氮气罐容量：储量翻倍道具使其加倍
+    float NitrogenCapacity()
+    {
+        return GameData.selectedProp.isReserve ? 200 : 100;
     }
 
     // 赛车放到赛道上：沿路点的距离加上横向偏移
