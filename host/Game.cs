@@ -103,6 +103,9 @@ public class Game
                 break;
             case "show":
                 return Show();
+            case "tilt":
+                Input.acceleration = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), 0, 0);
+                break;
             case "net":
                 com.mogoomobile.Common.CommonUtil.networkConnected = words[1] == "on";
                 break;

@@ -1,12 +1,12 @@
 // The level scenes: the 3-D tracks are Unity's and not rebuilt; here a level is a closed track of waypoints
 // with the player's bike, an AI bike to copy, cameras, the race's controller (PlayExeMessage) and, where the
-// level type needs them, crashable obstacles.
+// level type needs them, crashable obstacles. A waypoint gives a coin; a lap has a roller and a spiral stretch.
 using UnityEngine;
 using static Build;
 
 static class LevelScene
 {
-    const int Waypoints = 24;
+    const int Waypoints = 32;
     const float Radius = 120f;
 
     public static void Register()
@@ -71,6 +71,8 @@ static class LevelScene
         var race = Add<PlayExeMessage>("PlayExeMessage");
         race.waypoints = waypoints;
         race.player = player.GetComponent<MotorInput>();
+        race.rollerWaypoint = 8;
+        race.spiralWaypoint = 24;
         race.aiMotor = Motor("AIMotor", "AI", false).GetComponent<MotorInput>();
         race.missile = Resources.Load<GameObject>("Missile");
         race.cameras = new[] { Add<Camera>("ChaseCamera").gameObject, Add<Camera>("TopCamera", null, false).gameObject };

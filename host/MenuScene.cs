@@ -161,7 +161,7 @@ partial class MenuScene
         startButton.sideLight = Sprite("StartLight", start, "Button_Light").gameObject;
 
         MenuType[] withBack = Enum.GetValues(typeof(MenuType)).Cast<MenuType>()
-            .Where(t => t < MenuType.START_LOAD && t != MenuType.NONE && t != MenuType.MAIN || t > MenuType.BACK_LOAD && t != MenuType.END_COMP).ToArray();
+            .Where(t => t < MenuType.START_LOAD && t != MenuType.NONE && t != MenuType.MAIN || t > MenuType.BACK_LOAD && t != MenuType.END_COMP || t == MenuType.GAME_OPTION).ToArray();
         GameObject back = Shared("BackButton", withBack);
         var backButton = back.AddComponent<BackButton>();
         back.AddComponent<UIButton>();

@@ -1,12 +1,13 @@
 // J21-J24: a race from the props menu to its result, the controls, pause and the way back.
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class RaceTests : GameTest
 {
     // A returning player with motor 0 in the garage (motor 9 owned, so no promotion moves the garage)
-    // starts level 1-1, or the level given, up to the countdown.
-    Phone Race(System.Action<AllInfo.UserAllDatas> change = null, string level = "Level1-1", bool manualAttack = false)
+    // starts level 1-1, or the level given, up to the countdown, with the given settings toggled.
+    Phone Race(System.Action<AllInfo.UserAllDatas> change = null, string level = "Level1-1", params string[] toggles)
     {
         Phone phone = Returning(save =>
         {
@@ -16,8 +17,8 @@ public class RaceTests : GameTest
             if (change != null)
                 change(save);
         });
-        if (manualAttack)
-            phone.Do("tap OptionButton", "tap AutoAttackToggle", "tap BackButton");
+        if (toggles.Length > 0)
+            phone.Do(toggles.Select(t => "tap " + t).Prepend("tap OptionButton").Append("tap BackButton").ToArray());
         phone.Do("tap StartButton", "tap " + level, "tap StartButton", "tap StartButton", "tap StartButton");
         return phone;
     }
@@ -47,16 +48,23 @@ public class RaceTests : GameTest
     [Fact]
     public void TheControlsSteerBrakeSpeedUpAttackFireAndChangeTheCamera()
     {
-        Phone phone = Race(save => { save.diamond = 7; save.propDatas[6].propCount = 1; }, "Level1-1", true);
+        Phone phone = Race(save => { save.diamond = 7; save.propDatas[6].propCount = 1; }, "Level1-1", "AutoAttackToggle");
         phone.Do("wait 5.5");
         Assert.False((bool)phone.Get("GameData", "isAutoAttack"));
         phone.Do("tap UseWeaponButton");
         Assert.Equal(1, (int)Level(phone).KnockedCount);
         phone.Do("wait 2");
+        dynamic player = ((dynamic)phone.Get("PlayExeMessage", "instance")).player;
         phone.Do("press TurnLeftButton");
         Assert.True((bool)phone.Get("GameData", "isTurnLeft"));
         phone.Do("release TurnLeftButton");
         Assert.False((bool)phone.Get("GameData", "isTurnLeft"));
+        // a held turn goes twice as far at twice the sensitivity
+        float left = (float)player.lateral;
+        Assert.True(left < 0);
+        phone.Set("GameData", "sensitivityValue", 1f);
+        phone.Do("press TurnRightButton", "release TurnRightButton");
+        Assert.Equal(-left, (float)player.lateral, 3);
 
         int speed = (int)Level(phone).CurrentSpeed;
         phone.Do("press BrakeButton");
@@ -120,6 +128,7 @@ public class RaceTests : GameTest
         Assert.Contains("label OverRank: 第一名", over);
         Assert.Contains("sprite OverRankStar3: Star", over);
         Assert.Contains("sprite OverBestRecord: Tag_New_Record", over);
+        Assert.Contains("sprite OverTaskStar1: Star", over);
         dynamic level = Level(phone);
         Assert.Contains("label OverTime: " + phone.Call("CommonUtil", "GetFormatTime", (float)level.OverTime), over);
         int coins = (int)phone.Get("GameData", "goldCount") - 100;
@@ -148,7 +157,7 @@ public class RaceTests : GameTest
             save.userMotorDatas[1].isHired = true;
             save.userMotorDatas[1].hiredTimes = 1;
             save.motorShowIndex = 1;
-        }, "Level1-1", true);
+        }, "Level1-1", "AutoAttackToggle");
         phone.Do("wait 6", "press BrakeButton");
         string over = phone.Do("wait 150", "show");
         Assert.Contains("sprite FailTitle: Title_Fail", over);
@@ -166,13 +175,44 @@ public class RaceTests : GameTest
     [Fact]
     public void AKnockoutEndsWhenThePlayerIsKnockedOut()
     {
-        Phone phone = Race(null, "Level1-2", true);
+        Phone phone = Race(null, "Level1-2", "AutoAttackToggle");
         phone.Do("wait 6", "press BrakeButton");
         Assert.Contains("menu: KNOCKED", phone.Do("wait 24", "show"));
         string over = phone.Do("wait 3", "show");
         Assert.Contains("menu: OVER", over);
         Assert.Contains("label OverRank: 第六名", over);
         Assert.Contains("sprite FailTitle: Title_Fail", over);
+        phone.Dispose();
+    }
+
+    [Fact]
+    public void InGravityModeTheTiltSteersDamageVibratesOnlyWithTheSettingOnAndStuntsCount()
+    {
+        Phone phone = Race(null, "Level1-3", "ModeToggle", "ShockToggle");
+        phone.Do("wait 5.5");
+        Assert.Contains("menu: PLAY", phone.Do("show"));
+        dynamic player = ((dynamic)phone.Get("PlayExeMessage", "instance")).player;
+        phone.Do("tilt -1", "tilt 0");
+        Assert.True((float)player.lateral < 0);
+        dynamic level = Level(phone);
+        phone.Do("wait 3");
+        Assert.True((int)level.DamageCount > 0);
+        Assert.Equal(0, (int)phone.Get("UnityEngine.Handheld", "vibrations"));
+
+        // the settings from the pause menu, and back to the race
+        phone.Do("tap PauseButton", "tap OptionButton", "tap ShockToggle", "tap BackButton");
+        Assert.Contains("menu: PAUSE", phone.Do("show"));
+        Assert.Contains("menu: PLAY", phone.Do("tap ResumeButton", "show"));
+        int damage = (int)level.DamageCount;
+        string over = phone.Do("wait 70", "show");
+        Assert.Equal((int)level.DamageCount - damage, (int)phone.Get("UnityEngine.Handheld", "vibrations"));
+        Assert.True((int)level.DamageCount > damage);
+
+        // a roller and a spiral a lap: the Roller task is done and the missions count them
+        Assert.Contains("label OverTask1: 桶滚x[00FF00]1[-]", over);
+        Assert.Contains("sprite OverTaskStar1: Star", over);
+        Assert.Equal(2, (int)phone.Get("MissionDataCollector", "rollerCount"));
+        Assert.Equal(2, (int)phone.Get("MissionDataCollector", "spiralCount"));
         phone.Dispose();
     }
 }

@@ -42,6 +42,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
+        // the phone's tilt: x from -1 (left) to 1 (right)
+        public static Vector3 acceleration;
+
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
@@ -227,5 +230,17 @@ namespace UnityEngine
     {
         public static string deviceUniqueIdentifier = "stand-in-device-0001";
         public static int processorCount = 4;
+    }
+
+    // The phone's vibrator: says so in the game's log and counts the calls.
+    public static class Handheld
+    {
+        public static int vibrations;
+
+        public static void Vibrate()
+        {
+            vibrations++;
+            Debug.Log("Handheld.Vibrate");
+        }
     }
 }

@@ -21,11 +21,15 @@ public class PlayExeMessage : MonoBehaviour
     public float speedRate = 1 / 3f;
     public float aiBaseSpeed = 24f;
     public float brakeRate = 0.3f;
-    public float turnSpeed = 8f;
+    // 灵敏度为1时的转向速度
+    public float turnSpeed = 16f;
     public float roadHalfWidth = 6f;
     public float nitrogenUse = 20f;
     public float weaponReach = 20f;
     public float obstacleReach = 3f;
+    // 桶滚与螺旋路段的终点路点：骑过一次算一次特技
+    public int rollerWaypoint;
+    public int spiralWaypoint;
 
     private MotorInput[] racers;
     private float[] legs;
@@ -117,10 +121,19 @@ public class PlayExeMessage : MonoBehaviour
             Place(racer);
         }
         // 每经过一个路点吃到一枚金币
-        if ((int)(player.distance / lapLength * waypoints.Length) > passed)
+        int reached = (int)(player.distance / lapLength * waypoints.Length);
+        if (reached > passed)
         {
             level.GetCoinCount++;
             SoundManager.instance.PlayEatGold();
+            if (reached % waypoints.Length == rollerWaypoint)
+            {
+                level.RollerCount++;
+            }
+            if (reached % waypoints.Length == spiralWaypoint)
+            {
+                level.SpiralCount++;
+            }
         }
         HitObstacles();
         level.CurrentRank = 1;
@@ -171,13 +184,19 @@ public class PlayExeMessage : MonoBehaviour
         }
         player.speed = speed;
         level.CurrentSpeed = player.fsm.crashLeft > 0 ? 0 : (int)(speed * 3.6f);
+        float turn = turnSpeed * GameData.sensitivityValue * dt;
+        if (!GameData.isButtonMode)
+        {
+            // 重力模式：按手机的倾斜转向
+            player.lateral = Mathf.Clamp(player.lateral + Input.acceleration.x * turn, -roadHalfWidth, roadHalfWidth);
+        }
         if (GameData.isTurnLeft)
         {
-            player.lateral = Mathf.Max(-roadHalfWidth, player.lateral - turnSpeed * dt);
+            player.lateral = Mathf.Max(-roadHalfWidth, player.lateral - turn);
         }
         if (GameData.isTurnRight)
         {
-            player.lateral = Mathf.Min(roadHalfWidth, player.lateral + turnSpeed * dt);
+            player.lateral = Mathf.Min(roadHalfWidth, player.lateral + turn);
         }
     }
 
@@ -228,6 +247,7 @@ public class PlayExeMessage : MonoBehaviour
                 {
                     GameData.selectedLevel.DamageCount++;
                     player.fsm.processEvent(MotorFSM.Event.CRASH, null);
+                    Vibrate();
                     SoundManager.instance.PlayDamageVoices();
                     MenuRootController.instance.ShowMenu(MenuType.DAMAGE);
                     Invoke("EndDamage", MotorFSM.crashTime);
@@ -236,6 +256,15 @@ public class PlayExeMessage : MonoBehaviour
                 Destroy(obstacle.gameObject);
                 return;
             }
+        }
+    }
+
+    // 赛车损坏或被淘汰时手机振动，只在设置打开时
+    void Vibrate()
+    {
+        if (GameData.isShockOpened)
+        {
+            Handheld.Vibrate();
         }
     }
 
@@ -275,6 +304,7 @@ public class PlayExeMessage : MonoBehaviour
         if (last == player)
         {
             isOver = true;
+            Vibrate();
             MenuRootController.instance.ShowMenu(MenuType.KNOCKED);
             level.OverRank = level.CurrentPlayerCount;
             Invoke("ShowOver", 2f);
