@@ -65,11 +65,16 @@ public class MissionTests : GameTest
     public void ARewardIsReceivedOnceEvenAfterARestart()
     {
         Phone phone = Returning(save => save.diamond = 10);
+        phone.Call("MissionDataCollector", "CollectBuyProp", 5);
         Race(phone, 0);
-        phone.Do("tap MissionButton", "tap AddUpMission0/ReceiveButton", "tap DailyMission0/ReceiveButton", "wait 1");
+        phone.Do("tap MissionButton", "tap AddUpMission2/ReceiveButton", "tap AddUpMission0/ReceiveButton", "tap DailyMission0/ReceiveButton", "wait 1");
         Assert.Equal(500, (int)phone.Get("GameData", "goldCount"));
         Assert.Equal(12, (int)phone.Get("GameData", "diamondCount"));
+        Assert.Equal(1, (int)((dynamic)phone.Get("GameData", "propDatas"))[1].propCount);
+        // the first change's answer holds the others back until the whole save is posted
+        phone.Do("wait 181");
         Assert.Equal(500, (int)Saved("gold"));
+        Assert.Equal(1, (int)Saved("propDatas")[1]["propCount"]);
 
         // the add-up mission has gone on to its next level; the daily one has no more
         phone = Restart(phone);
@@ -81,6 +86,7 @@ public class MissionTests : GameTest
         Assert.Contains("takes no tap", phone.Do("tap DailyMission0/ReceiveButton"));
         Assert.Equal(500, (int)phone.Get("GameData", "goldCount"));
         Assert.Equal(12, (int)phone.Get("GameData", "diamondCount"));
+        Assert.Equal(1, (int)((dynamic)phone.Get("GameData", "propDatas"))[1].propCount);
         phone.Dispose();
     }
 

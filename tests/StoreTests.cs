@@ -24,7 +24,10 @@ public class StoreTests : GameTest
         Assert.Equal(3200, (int)phone.Get("GameData", "goldCount"));
         Assert.Equal(10, (int)phone.Get("GameData", "diamondCount"));
         Assert.Equal(3200, (int)Saved("gold"));
-        Assert.Contains("dialog: DiamondDeficiency", phone.Do("tap Gold200Diamond", "show"));
+        // bought already, it is not offered again when diamonds arrive
+        phone.Do("tap ExchangeButton", "type ExchangeCodeInput MOTO0302", "tap ExchangeOKButton");
+        Assert.Contains("dialog: BuySuccess", phone.Do("show"));
+        Assert.Contains("dialog: DiamondDeficiency", phone.Do("tap BuySuccessCloseButton", "tap Gold200Diamond", "show"));
         Assert.Equal(3200, (int)phone.Get("GameData", "goldCount"));
         phone.Dispose();
     }

@@ -48,8 +48,6 @@ public class PropSelectedInfo : MonoBehaviour {
 					if(action != null)action(true);
 					
 				});
-				if(!GameData.IsNeedPost)
-					GameData.propDatas[propDatas[i].propIndex].propCount += count;
 			}
 		}
 	}

@@ -115,6 +115,7 @@ public class PropShowController : MonoBehaviour {
 				if(GameData.diamondCount >= propData.buyCost.value){
 					DiamondBuyQueue.instance.AddBuyMissile(propData.buyCost.value,this);
 					InterfaceForServer.DiamondBuyProp(propData.propIndex,propData.propCount + 1,GameData.diamondCount - propData.buyCost.value , delegate( bool  ondone ){
+					DiamondBuyQueue.instance.RemoveAll();
 					CostSuccess();
 					});
 				}

@@ -45,6 +45,7 @@ public class UnLockSeasonButton : MonoBehaviour {
 	}
 	
 	public void CostSuccess(){
+		DiamondBuyQueue.instance.RemoveAll();
 		GameAnalytics.BuyPropAnaytics("UnLock_Season_"+seasonData.seasonIndex,seasonData.unlockCost.type,seasonData.unlockCost.value);
 		SoundManager.instance.PlayBuySuccess();
 		seasonData.unlockCost.ShowSuccess();

@@ -120,7 +120,10 @@ public class WeaponSelectController : MonoBehaviour
                     DiamondBuyQueue.instance.AddBuyCactus(weapons[buyIndex].buyCost.value, this);
                     InterfaceForServer.DiamondBuyWeapon(buyIndex, GameData.weaponDatas[buyIndex].weaponCount + 1,
                         GameData.diamondCount - weapons[buyIndex].buyCost.value, (bool ondone) =>
-                        CostSuccess());
+                        {
+                            DiamondBuyQueue.instance.RemoveAll();
+                            CostSuccess();
+                        });
                 }
                 else
                 {

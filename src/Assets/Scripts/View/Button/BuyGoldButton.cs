@@ -44,6 +44,7 @@ public class BuyGoldButton : MonoBehaviour {
 	}
 	
 	public void CostSuccess () {
+		DiamondBuyQueue.instance.RemoveAll ();
 		GameAnalytics.BuyPropAnaytics("Buy_Gold", payCost.type, payCost.value);
 		SoundManager.instance.PlayBuySuccess ();
 	}
