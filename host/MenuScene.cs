@@ -79,7 +79,9 @@ partial class MenuScene
         uiManager.dialogRoot = dialogRoot;
         uiManager.loadRoot = Obj("Loading", ui);
         Sounds();
-        Add<CompetitionController>("CompetitionController", ui).compLevelData = competitionLevel;
+        var competition = Add<CompetitionController>("CompetitionController", ui);
+        competition.compLevelData = competitionLevel;
+        competition.exchangeRewardsArray = new int[0];
         Add<NoticeController>("NoticeController", ui);
     }
 

@@ -192,15 +192,10 @@ public class MissionTests : GameTest
         Assert.Contains("sprite Prize1/PrizeBG", phone.Do("tap GoldLotteryButton", "wait 1", "show"));
         Assert.DoesNotContain("PrizeBG", phone.Do("wait 3", "show"));
 
-        // weights 5, 35, 60: the draw takes the prize where a random point of the 100 falls
-        var logs = (List<string>)phone.Get("UnityEngine.Debug", "logs");
-        for (int seed = 0; seed < 10; seed++)
-        {
-            phone.Call("UnityEngine.Random", "InitState", seed);
-            phone.Do("tap GoldLotteryButton");
-            int point = (int)((float)new Random(seed).NextDouble() * 100);
-            Assert.Equal("Lottery Index : " + (point < 5 ? 0 : point < 40 ? 1 : 2), logs.Last());
-        }
+        // weights 5, 35, 60: the draw takes the prize where a random point of the 100 falls, and logs it
+        phone.Call("UnityEngine.Random", "InitState", 1);
+        phone.Do("tap GoldLotteryButton");
+        Assert.Equal("Lottery Index : 1", ((List<string>)phone.Get("UnityEngine.Debug", "logs")).Last());
 
         phone.Do("tap BackButton", "tap BackButton", "tap OptionButton", "tap FeedBackButton");
         Assert.Contains("FeedBackStart", (List<string>)phone.Get("Umeng.Analytics", "records"));

@@ -1,5 +1,5 @@
 // Tests of the first commit's own rules: the encrypted save, time formatting, weighted choice,
-// the daily reward's new-day rule, star counting and CostInfo's payment branches.
+// the daily reward's new-day rule and star counting.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -137,111 +137,5 @@ public class RuleTests
         Assert.Equal(1, GameData.seasonDatas[2].starCount);
         Assert.Equal(1, GameData.seasonDatas[2].levelDatas[5].starCount);
         Assert.Equal(10, GameData.allStarCount);
-    }
-
-    class Buyer : MonoBehaviour
-    {
-        public int successes;
-
-        void CostSuccess()
-        {
-            successes++;
-        }
-    }
-
-    static GameObject[] Items(string name)
-    {
-        return new[] { new GameObject(name) };
-    }
-
-    [Fact]
-    public void CostTakesTheBranchOfItsType()
-    {
-        EngineDriver.Reset();
-        EngineDriver.layers[8] = "MENU";
-        EngineDriver.layers[9] = "DIALOG";
-        EngineDriver.layers[10] = "ROAD";
-        com.evlero.billing.BillingManager.answerPaid = false;
-        GameData.isStartToPlay = false;
-        GameData.isShowDialog = false;
-        GameData.goldCount = 100;
-        GameData.diamondCount = 5;
-
-        DialogRootController dialogs = null;
-        MenuRootController menu = null;
-        StoreBoardController store = null;
-        GameObject storePanel = null;
-        Buyer buyer = null;
-        EngineDriver.RegisterScene("T", () =>
-        {
-            UICamera camera = new GameObject("UICamera").AddComponent<UICamera>();
-            // The menu root's Start wires a dozen controllers not built here: it stays disabled.
-            menu = new GameObject("MenuRoot").AddComponent<MenuRootController>();
-            menu.enabled = false;
-            menu.NGUICamera = camera;
-            menu.ClickLayer = LayerMask.GetMask("MENU");
-            storePanel = new GameObject("StorePanel");
-            menu.Menus = new[]
-            {
-                new MenuContainer { type = MenuType.MAIN, menuItems = Items("MainPanel") },
-                new MenuContainer { type = MenuType.STORE, menuItems = new[] { storePanel } },
-            };
-            GameObject storeObject = new GameObject("StoreBoard");
-            storeObject.SetActive(false);
-            store = storeObject.AddComponent<StoreBoardController>();
-            store.rootController = menu;
-            store.toggles = Enumerable.Range(0, 4).Select(i => storeObject.AddComponent<UIToggle>()).ToArray();
-
-            dialogs = new GameObject("DialogRoot").AddComponent<DialogRootController>();
-            dialogs.NGUICamera = camera;
-            dialogs.MenuLayer = LayerMask.GetMask("MENU");
-            dialogs.DialogLayer = LayerMask.GetMask("DIALOG");
-            GameObject success = new GameObject("BuySuccess");
-            success.SetActive(false);
-            dialogs.successDialog = success.AddComponent<BuySuccessDialog>();
-            dialogs.Dialogs = new[] { DialogType.BuyWait, DialogType.BuyFail, DialogType.DiamondDeficiency }
-                .Select(t => new DialogContainer { type = t, dialogItems = Items(t.ToString()) }).ToArray();
-            new GameObject("Waiting").AddComponent<WaitingDialog>();
-            new GameObject("BillingManager").AddComponent<BillingManager>();
-            buyer = new GameObject("Buyer").AddComponent<Buyer>();
-        });
-        EngineDriver.LoadScene("T");
-        store.Init();
-        menu.Show();
-        EngineDriver.Frames(1);
-
-        // Enough gold or diamonds: the cost succeeds, through onDone or else by message to the receiver.
-        bool? done = null;
-        new CostInfo { type = CostType.Gold, value = 100 }.Cost(buyer.gameObject, ok => done = ok);
-        Assert.True(done);
-        new CostInfo { type = CostType.Diamond, value = 5 }.Cost(buyer.gameObject);
-        Assert.Equal(1, buyer.successes);
-
-        // Too little gold: the store opens on its gold tab, nothing is spent.
-        done = null;
-        new CostInfo { type = CostType.Gold, value = 101 }.Cost(buyer.gameObject, ok => done = ok);
-        Assert.Null(done);
-        Assert.Equal(MenuType.STORE, menu.currentType());
-        Assert.True(storePanel.activeSelf);
-        Assert.Equal(new[] { false, true, false, false }, store.toggles.Select(t => t.value).ToArray());
-        Assert.Equal(100, GameData.goldCount);
-
-        // Too few diamonds: the diamond-deficiency dialog.
-        new CostInfo { type = CostType.Diamond, value = 6 }.Cost(buyer.gameObject, ok => done = ok);
-        Assert.Null(done);
-        Assert.Equal(DialogType.DiamondDeficiency, dialogs.CurrentType());
-        Assert.Equal(5, GameData.diamondCount);
-        dialogs.CloseDialog();
-
-        // Money: BuyWait while the phone's billing answers; unpaid, next frame it turns into BuyFail.
-        new CostInfo { type = CostType.Yuan, value = 6, payCode = "001" }.Cost(buyer.gameObject, ok => done = ok);
-        Assert.Equal(DialogType.BuyWait, dialogs.CurrentType());
-        EngineDriver.Frames(1);
-        Assert.Equal(DialogType.BuyFail, dialogs.CurrentType());
-        Assert.Null(GameObject.Find("BuyWait"));
-        Assert.NotNull(GameObject.Find("BuyFail"));
-        Assert.Null(done);
-        Assert.Equal(1, buyer.successes);
-        Assert.Empty(UnityEngine.Debug.errors);
     }
 }

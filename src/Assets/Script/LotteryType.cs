@@ -1,5 +1,5 @@
 public enum LotteryType
 {
-    Money,
-    Weapon
+	Money,
+	Weapon
 }

@@ -27,7 +27,11 @@ public enum MissionRewardType
 {
     Coin,
     Diamond,
-    Performance, Reserve, RevivalSprint, Shield, StartSprint,
+    Performance,
+    Reserve,
+    RevivalSprint,
+    Shield,
+    StartSprint,
 }
 
 public enum MissionInfoType

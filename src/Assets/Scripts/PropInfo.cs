@@ -11,7 +11,7 @@ public class PropSaveData
     public bool isFree;
 }
 
-// A prop on sale: its kind and price; count and free flag are the player's, from GameData.propDatas.
+// 出售的道具：种类与价格；数量与免费标记属于玩家，取自 GameData.propDatas
 [System.Serializable]
 public class PropData
 {

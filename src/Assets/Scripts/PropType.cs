@@ -1,4 +1,4 @@
-// The seven props in GameData.propDatas order, then the random prop's other prizes.
+// 七种道具，按 GameData.propDatas 的顺序；其后为随机道具的其他奖品
 public enum PropType
 {
     Roll,

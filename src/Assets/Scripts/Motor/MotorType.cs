@@ -1,15 +1,15 @@
-// Order of the server's motor ids (CompetitionController.GetAiInfo).
+// 服务器赛车编号的顺序（CompetitionController.GetAiInfo）
 public enum MotorType
 {
-    Haojue,
-    LiFan,
-    ChuanQi,
-    LinMu,
-    YAMAHA,
-    BenTian,
-    HaLei,
-    BaoMa,
-    DaoQi,
-    FaLaLi,
-    ChuangZhanJi
+	Haojue,
+	LiFan,
+	ChuanQi,
+	LinMu,
+	YAMAHA,
+	BenTian,
+	HaLei,
+	BaoMa,
+	DaoQi,
+	FaLaLi,
+	ChuangZhanJi
 }

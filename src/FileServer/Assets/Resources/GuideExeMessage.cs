@@ -5,55 +5,55 @@ using UnityEngine;
 /// </summary>
 public class GuideExeMessage : MonoBehaviour
 {
-    public static GuideExeMessage instance;
+	public static GuideExeMessage instance;
 
-    // 各引导步骤的提示，按 GuideType 排列（没有提示的步骤为空）
-    public GameObject[] hints;
+	// 各引导步骤的提示，按 GuideType 排列（没有提示的步骤为空）
+	public GameObject[] hints;
 
-    private GuideType currentType;
+	private GuideType currentType;
 
-    private bool isShowing;
+	private bool isShowing;
 
-    public void Init()
-    {
-        instance = this;
-    }
+	public void Init()
+	{
+		instance = this;
+	}
 
-    public void ShowGuide(GuideType type)
-    {
-        currentType = type;
-        isShowing = true;
-        if (hints[(int)type] != null)
-        {
-            hints[(int)type].SetActive(true);
-        }
-        GameAnalytics.GuideLevelAnalytics(type, false);
-    }
+	public void ShowGuide(GuideType type)
+	{
+		currentType = type;
+		isShowing = true;
+		if (hints[(int)type] != null)
+		{
+			hints[(int)type].SetActive(true);
+		}
+		GameAnalytics.GuideLevelAnalytics(type, false);
+	}
 
-    public void CloseGuide()
-    {
-        if (!isShowing)
-        {
-            return;
-        }
-        isShowing = false;
-        if (hints[(int)currentType] != null)
-        {
-            hints[(int)currentType].SetActive(false);
-        }
-        GameAnalytics.GuideLevelAnalytics(currentType, true);
-        if (currentType == GuideType.END_SELECT_WEAPON)
-        {
-            FinishMenuGuide();
-        }
-    }
+	public void CloseGuide()
+	{
+		if (!isShowing)
+		{
+			return;
+		}
+		isShowing = false;
+		if (hints[(int)currentType] != null)
+		{
+			hints[(int)currentType].SetActive(false);
+		}
+		GameAnalytics.GuideLevelAnalytics(currentType, true);
+		if (currentType == GuideType.END_SELECT_WEAPON)
+		{
+			FinishMenuGuide();
+		}
+	}
 
-    // 菜单引导完成：保存不再需要引导，首次进入游戏结束
-    void FinishMenuGuide()
-    {
-        GameData.isShowMenuGuide = false;
-        GameData.isNeedMenuGuide = UserAllInfo.allInfo.SettingDatas.isNeedMenuGuide = false;
-        CommonUtil.SetDataBool("isNeedMenuGuide", false);
-        InterfaceForServer.FirstIntoGameChange(false);
-    }
+	// 菜单引导完成：保存不再需要引导，首次进入游戏结束
+	void FinishMenuGuide()
+	{
+		GameData.isShowMenuGuide = false;
+		GameData.isNeedMenuGuide = UserAllInfo.allInfo.SettingDatas.isNeedMenuGuide = false;
+		CommonUtil.SetDataBool("isNeedMenuGuide", false);
+		InterfaceForServer.FirstIntoGameChange(false);
+	}
 }

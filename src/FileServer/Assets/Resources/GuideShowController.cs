@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class GuideShowController : MonoBehaviour
 {
-    public void InitGuide()
-    {
-        GameData.isShowMenuGuide = GameData.isNeedMenuGuide;
-    }
+	public void InitGuide()
+	{
+		GameData.isShowMenuGuide = GameData.isNeedMenuGuide;
+	}
 }

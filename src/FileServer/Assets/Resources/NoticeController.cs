@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class NoticeData
 {
-    public string id;
-    public string noticeHeader;
-    public string noticeContent;
+	public string id;
+	public string noticeHeader;
+	public string noticeContent;
 }
 
 /// <summary>
@@ -12,14 +12,14 @@ public class NoticeData
 /// </summary>
 public class NoticeController : MonoBehaviour
 {
-    public static NoticeController instance;
+	public static NoticeController instance;
 
-    public bool hasNoticeInfo;
+	public bool hasNoticeInfo;
 
-    public NoticeData[] noticeDatas;
+	public NoticeData[] noticeDatas;
 
-    void Awake()
-    {
-        instance = this;
-    }
+	void Awake()
+	{
+		instance = this;
+	}
 }

@@ -5,19 +5,19 @@ using UnityEngine;
 /// </summary>
 public class WaitingDialog : MonoBehaviour
 {
-    public static WaitingDialog Ins;
+	public static WaitingDialog Ins;
 
-    void Awake()
-    {
-        Ins = this;
-        gameObject.SetActive(false);
-    }
+	void Awake()
+	{
+		Ins = this;
+		gameObject.SetActive(false);
+	}
 
-    void Update()
-    {
-        if (Time.unscaledTime - InterfaceForServer.timeNow > GameData.timeOut)
-        {
-            InterfaceForServer.SetWaiting(false);
-        }
-    }
+	void Update()
+	{
+		if (Time.unscaledTime - InterfaceForServer.timeNow > GameData.timeOut)
+		{
+			InterfaceForServer.SetWaiting(false);
+		}
+	}
 }

@@ -1,4 +1,4 @@
-// Order of the server's weapon ids (CompetitionController.GetAiInfo).
+// 服务器武器编号的顺序（CompetitionController.GetAiInfo）
 public enum WeaponType
 {
     Boots,

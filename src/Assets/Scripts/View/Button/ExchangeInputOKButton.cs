@@ -24,11 +24,11 @@ public class ExchangeInputOKButton : MonoBehaviour {
 		InterfaceForServer.PostExchangeCode(true, exchangeCode.label.text, (bool ondone) => {
 			if(ondone) {
 				errorLabel.SetActive (false);
+				setArrayList ();
 				
 				if(!GameData.hasExchangeReward) {
 					errorLabel.SetActive (true);
 				} else {
-					setArrayList ();
 					//存储奖励数据
 					for(int i = 0; i < CompetitionController.instance.exchangeRewardsArray.Length; i++) {
 						CommonUtil.setLocalRewardByType(i, CompetitionController.instance.exchangeRewardsArray[i]);
