@@ -1,6 +1,6 @@
 // Stand-in for NGUI's widgets and panels (UIRect, UIWidget, UILabel, UISprite, UISlider, UIScrollBar,
 // UIPanel, UIScrollView, UICenterOnChild, SpringPanel) and for UIBetterGrid, an add-on grid: they keep
-// what the scripts set (text, sprite, colour, values, anchors) so the host can show it; nothing is drawn.
+// what the scripts set (text, sprite, colour, values) so the host can show it; nothing is drawn.
 using UnityEngine;
 
 public class UIRect : MonoBehaviour
@@ -8,19 +8,11 @@ public class UIRect : MonoBehaviour
     [System.Serializable]
     public class AnchorPoint
     {
-        public Transform target;
-        public float relative;
-        public int absolute;
-
         public void Set(float relative, float absolute)
         {
-            this.relative = relative;
-            this.absolute = (int)System.Math.Round(absolute);
         }
     }
 
-    public AnchorPoint leftAnchor = new AnchorPoint();
-    public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint bottomAnchor = new AnchorPoint();
     public AnchorPoint topAnchor = new AnchorPoint();
 
@@ -28,12 +20,6 @@ public class UIRect : MonoBehaviour
 
     public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
     {
-        Transform t = go == null ? null : go.transform;
-        leftAnchor.target = rightAnchor.target = bottomAnchor.target = topAnchor.target = t;
-        leftAnchor.Set(0f, left);
-        rightAnchor.Set(1f, right);
-        bottomAnchor.Set(0f, bottom);
-        topAnchor.Set(1f, top);
     }
 
     public void UpdateAnchors()

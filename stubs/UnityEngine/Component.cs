@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (Invoke, coroutines, messages).
-using System;
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (Invoke, coroutines).
 using System.Collections;
 
 namespace UnityEngine
@@ -51,49 +50,9 @@ namespace UnityEngine
             return owner.tag == tag;
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return owner.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return owner.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            owner.SendMessage(methodName, value);
-        }
-
-        public void BroadcastMessage(string methodName)
-        {
-            owner.BroadcastMessage(methodName);
-        }
-
-        public void BroadcastMessage(string methodName, object value)
-        {
-            owner.BroadcastMessage(methodName, value);
         }
     }
 
@@ -121,7 +80,6 @@ namespace UnityEngine
         internal bool awoken;
         internal bool isOn;
         internal bool started;
-        internal long order;
 
         public void Invoke(string methodName, float time)
         {
@@ -131,11 +89,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineDriver.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            EngineDriver.CancelInvoke(this, null);
         }
 
         public void CancelInvoke(string methodName)

@@ -22,7 +22,6 @@ namespace UnityEngine
         internal static int building;
         internal static int buildingAsset;
 
-        static long nextOrder;
         static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Invocation> invokes = new List<Invocation>();
@@ -231,11 +230,6 @@ namespace UnityEngine
             return behaviours.ToArray().Where(b => !b.destroyed);
         }
 
-        internal static long NextOrder()
-        {
-            return ++nextOrder;
-        }
-
         internal static void AddRoot(GameObject go)
         {
             if (!roots.Contains(go))
@@ -249,7 +243,6 @@ namespace UnityEngine
 
         internal static void Register(MonoBehaviour b)
         {
-            b.order = NextOrder();
             if (!b.gameObject.isAsset)
                 behaviours.Add(b);
         }

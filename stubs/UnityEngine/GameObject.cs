@@ -10,20 +10,14 @@ namespace UnityEngine
         internal bool activeFlag = true;
         internal bool isAsset;
         internal bool keepOnLoad;
-        internal readonly long order;
         readonly Transform trans;
 
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
-            order = EngineDriver.NextOrder();
             isAsset = EngineDriver.buildingAsset > 0;
             trans = new Transform();
             trans.gameObject = this;
@@ -70,11 +64,6 @@ namespace UnityEngine
             EngineDriver.RefreshActivation(this);
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
-
         public Component AddComponent(Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
@@ -89,16 +78,6 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-            {
-                if (type.IsInstanceOfType(c) && !c.destroyed)
-                    return c;
-            }
-            return null;
         }
 
         public T GetComponent<T>()
@@ -162,11 +141,6 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName)
         {
             Broadcast(methodName, null, false);
-        }
-
-        public void BroadcastMessage(string methodName, object value)
-        {
-            Broadcast(methodName, value, true);
         }
 
         void Broadcast(string methodName, object value, bool hasValue)

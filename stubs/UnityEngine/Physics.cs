@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine: colliders, rigidbodies (velocity moves the object each fixed step),
 // a camera whose screen points map straight onto the world plane, raycasts against box colliders,
 // and the renderer, audio and animation components as plain holders (no drawing, no sound).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Collider : Component
@@ -92,11 +90,9 @@ namespace UnityEngine
     public class Material : Object
     {
         public int renderQueue = 2000;
-        public readonly Dictionary<string, Vector2> textureOffsets = new Dictionary<string, Vector2>();
 
         public void SetTextureOffset(string propertyName, Vector2 offset)
         {
-            textureOffsets[propertyName] = offset;
         }
     }
 
@@ -147,11 +143,8 @@ namespace UnityEngine
 
     public class Animation : Behaviour
     {
-        public string lastPlayed;
-
         public bool Play(string animation)
         {
-            lastPlayed = animation;
             return true;
         }
     }

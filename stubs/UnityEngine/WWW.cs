@@ -15,25 +15,18 @@ namespace UnityEngine
         {
             fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
         }
-
-        public void AddField(string fieldName, int i)
-        {
-            AddField(fieldName, i.ToString());
-        }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-        public string url { get; private set; }
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
         public WWW(string url, WWWForm form)
         {
-            this.url = url;
             text = string.Empty;
             try
             {
@@ -52,10 +45,6 @@ namespace UnityEngine
                 error = e.Message;
             }
             isDone = true;
-        }
-
-        public void Dispose()
-        {
         }
     }
 }
