@@ -100,7 +100,7 @@ public class PlayExeMessage : MonoBehaviour
         }
         level.CurrentTime += dt;
         DrivePlayer(dt);
-        int passed = (int)(player.distance / lapLength * waypoints.Length);
+        int passed = PassedWaypoints();
         foreach (MotorInput racer in racers)
         {
             if (racer.isOut)
@@ -121,16 +121,17 @@ public class PlayExeMessage : MonoBehaviour
             Place(racer);
         }
         // 每经过一个路点吃到一枚金币
-        int reached = (int)(player.distance / lapLength * waypoints.Length);
+        int reached = PassedWaypoints();
         if (reached > passed)
         {
             level.GetCoinCount++;
             SoundManager.instance.PlayEatGold();
-            if (reached % waypoints.Length == rollerWaypoint)
+            int waypoint = reached % waypoints.Length;
+            if (waypoint == rollerWaypoint)
             {
                 level.RollerCount++;
             }
-            if (reached % waypoints.Length == spiralWaypoint)
+            if (waypoint == spiralWaypoint)
             {
                 level.SpiralCount++;
             }
@@ -198,6 +199,12 @@ public class PlayExeMessage : MonoBehaviour
         {
             player.lateral = Mathf.Min(roadHalfWidth, player.lateral + turn);
         }
+    }
+
+    // 玩家起跑后经过的路点数
+    int PassedWaypoints()
+    {
+        return (int)(player.distance / lapLength * waypoints.Length);
     }
 
     // 氮气罐容量：储量翻倍道具使其加倍
