@@ -139,7 +139,7 @@ public class OnlineTests : GameTest
     [Fact]
     public void AServerGiftCodeShowsItsRewardsAndAddsThemOnce()
     {
-        Phone phone = Returning(save => { save.gold = 100; save.diamond = 5; });
+        Phone phone = Returning(save => { save.gold = 100; save.diamond = 30; });
         phone.Do("tap OpenGoldButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton", "tap ExchangeButton");
         string wrong = phone.Do("type ExchangeCodeInput NOSUCHCODE", "tap ExchangeInputOKButton", "wait 1", "show");
         Assert.Contains("label ExchangeError: 兑换码无效", wrong);
@@ -148,11 +148,19 @@ public class OnlineTests : GameTest
         Assert.Contains("label Reward: 金币 2000", reward);
         Assert.Contains("label Reward: 钻石 20", reward);
         Assert.Equal(2100, (int)phone.Get("GameData", "goldCount"));
-        Assert.Equal(25, (int)phone.Get("GameData", "diamondCount"));
+        Assert.Equal(50, (int)phone.Get("GameData", "diamondCount"));
         Assert.Equal(2100, (int)Saved("gold"));
 
         phone.Do("tap ExchangeRewardCloseButton", "tap ExchangeButton", "type ExchangeCodeInput FENGYUN2024", "tap ExchangeInputOKButton", "wait 1");
         Assert.Equal(2100, (int)phone.Get("GameData", "goldCount"));
+
+        // kept on the phone after a restart, and on the server after the next change
+        phone = Restart(phone);
+        phone.Do("tap OpenGoldButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton", "tap Gold50Diamond", "wait 1");
+        Assert.Equal(4300, (int)phone.Get("GameData", "goldCount"));
+        Assert.Equal(0, (int)phone.Get("GameData", "diamondCount"));
+        Assert.Equal(4300, (int)Saved("gold"));
+        Assert.Equal(0, (int)Saved("diamond"));
         phone.Dispose();
     }
 

@@ -312,45 +312,45 @@ public class CommonUtil  {
         switch (awardType)
         {
             case 0:
-                GameData.goldCount += awardCount;
+                InterfaceForServer.GoldChange(GameData.goldCount + awardCount);
                 break;
             case 1:
-                GameData.diamondCount += awardCount;
+                InterfaceForServer.DiamondChange(GameData.diamondCount + awardCount);
                 break;
             case 2:
-                GameData.propDatas[6].propCount += awardCount;
+                InterfaceForServer.PropCountChange(6, GameData.propDatas[6].propCount + awardCount);
                 break;
             case 3:
-                GameData.propDatas[1].propCount += awardCount;
+                InterfaceForServer.PropCountChange(1, GameData.propDatas[1].propCount + awardCount);
                 break;
             case 4:
-                GameData.propDatas[2].propCount += awardCount;
+                InterfaceForServer.PropCountChange(2, GameData.propDatas[2].propCount + awardCount);
                 break;
             case 5:
-                GameData.propDatas[3].propCount += awardCount;
+                InterfaceForServer.PropCountChange(3, GameData.propDatas[3].propCount + awardCount);
                 break;
             case 6:
-                GameData.propDatas[4].propCount += awardCount;
+                InterfaceForServer.PropCountChange(4, GameData.propDatas[4].propCount + awardCount);
                 break;
             case 7:
-                GameData.propDatas[5].propCount += awardCount;
+                InterfaceForServer.PropCountChange(5, GameData.propDatas[5].propCount + awardCount);
                 break;
             case 8:
-                GameData.weaponDatas[3].weaponCount += awardCount;
+                InterfaceForServer.WeaponCountChange(3, GameData.weaponDatas[3].weaponCount + awardCount);
                 break;
             case 9:
-                GameData.weaponDatas[2].weaponCount += awardCount;
+                InterfaceForServer.WeaponCountChange(2, GameData.weaponDatas[2].weaponCount + awardCount);
                 break;
             case 10:
-                GameData.weaponDatas[1].weaponCount += awardCount;
+                InterfaceForServer.WeaponCountChange(1, GameData.weaponDatas[1].weaponCount + awardCount);
                 break;
             case 11:
-                GameData.motorDatas[awardCount].isLock = false;
+                InterfaceForServer.GoldUnlockMotor(GameData.goldCount, awardCount, false);
                 break;
             case 12:
                 for (int i = 0; i < awardCount; i++)
                 {
-                    GameData.seasonDatas[i].isLock = false;
+                    InterfaceForServer.SeasonUnlock(i, false);
                 }
                 break;
             default:
