@@ -224,13 +224,17 @@ static class Inspector
         "长按氮气按钮可以持续加速", "升级赛车可以提高速度和刹车性能", "导弹会沿赛道追击前方的对手", "障碍模式中左右转向躲开障碍"
     };
 
-    // The menu guide's steps and their hints.
+    // The guide's steps and their hints: the tutorial race's, on the race's guide board, then the menu guide's.
     public static readonly GuideType[] guideSteps =
     {
+        GuideType.START, GuideType.TURN_LEFT, GuideType.PRESS_NITRO, GuideType.PRESS_BRAKE, GuideType.TURN_RIGHT,
+        GuideType.ATTACK, GuideType.SHOOT_MISSILE, GuideType.JUMP, GuideType.FINISH,
         GuideType.UPDATE_MOTOR, GuideType.END_UPDATE_MOTOR, GuideType.START_SELECT_WEAPON, GuideType.END_SELECT_WEAPON
     };
     public static readonly string[] guideHints =
     {
+        "比赛开始！赛车会自动前进", "按住左转按钮向左转", "点击氮气按钮加速", "按住刹车按钮减速", "按住右转按钮向右转",
+        "对手靠近时点击武器按钮攻击", "点击导弹按钮发射导弹", "前方跳台，冲过去！", "教学完成！去车库改装赛车吧",
         "点击一项性能免费升级", "升级完成！去比赛前的武器界面选一件武器", "点击购买一件武器，新手免费", "武器已选好，引导完成！"
     };
 }

@@ -1,6 +1,7 @@
 // The level scenes: the 3-D tracks are Unity's and not rebuilt; here a level is a closed track of waypoints
 // with the player's bike, an AI bike to copy, cameras, the race's controller (PlayExeMessage) and, where the
-// level type needs them, crashable obstacles. A waypoint gives a coin; a lap has a roller and a spiral stretch.
+// level type needs them, crashable obstacles. A waypoint gives a coin; a lap has a roller and a spiral stretch,
+// and the places where the tutorial's steps show.
 using UnityEngine;
 using static Build;
 
@@ -73,6 +74,7 @@ static class LevelScene
         race.player = player.GetComponent<MotorInput>();
         race.rollerWaypoint = 8;
         race.spiralWaypoint = 24;
+        race.guideWaypoints = new[] { 4, 6, 9, 12, 15, 18, 21, 25, 31 };
         race.aiMotor = Motor("AIMotor", "AI", false).GetComponent<MotorInput>();
         race.missile = Resources.Load<GameObject>("Missile");
         race.cameras = new[] { Add<Camera>("ChaseCamera").gameObject, Add<Camera>("TopCamera", null, false).gameObject };

@@ -19,13 +19,15 @@ partial class MenuScene
     StartButton startButton;
 
     // The menu's objects all live under the UI root, which GameDataManager keeps across scenes: loading the
-    // menu again after a race finds it and makes no second copy; only its garage comes back into view.
+    // menu again after a race finds it and makes no second copy; only its garage comes back into view, with
+    // the garage's camera, which the level's loading turned off.
     public void Build()
     {
         GameObject kept = EngineDriver.AllObjects().FirstOrDefault(go => go.name == "Garage");
         if (kept != null)
         {
             kept.SetActive(true);
+            EngineDriver.AllObjects().First(go => go.name == "GarageCamera").SetActive(true);
             return;
         }
         ui = Obj("UI");

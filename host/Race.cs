@@ -6,6 +6,7 @@ using static Build;
 partial class MenuScene
 {
     LevelData competitionLevel;
+    GameObject guideBoard;
 
     void Race()
     {
@@ -24,7 +25,7 @@ partial class MenuScene
         loader.recordInfo = recordInfo.gameObject;
         loader.levelInfo = levelInfo.gameObject;
         loader.guideInfo = Label("GuideInfo", loaderObject, "新手教学").gameObject;
-        loader.guideBoard = Obj("GuideBoard", ui, false);
+        loader.guideBoard = guideBoard = Obj("GuideBoard", ui, false);
         loader.mapSprite = Sprite("LoadMap", loaderObject);
 
         GameObject countPanel = Menu(MenuType.COUNT_DOWN);

@@ -30,6 +30,14 @@ public class PlayExeMessage : MonoBehaviour
     // 桶滚与螺旋路段的终点路点：骑过一次算一次特技
     public int rollerWaypoint;
     public int spiralWaypoint;
+    // 教程关卡：各步提示出现的路点，按 guideSteps 的顺序
+    public int[] guideWaypoints;
+
+    static readonly GuideType[] guideSteps =
+    {
+        GuideType.START, GuideType.TURN_LEFT, GuideType.PRESS_NITRO, GuideType.PRESS_BRAKE, GuideType.TURN_RIGHT,
+        GuideType.ATTACK, GuideType.SHOOT_MISSILE, GuideType.JUMP, GuideType.FINISH
+    };
 
     private MotorInput[] racers;
     private float[] legs;
@@ -41,6 +49,7 @@ public class PlayExeMessage : MonoBehaviour
     private float sprintTime;
     private float weaponTime;
     private int cameraIndex;
+    private int guideStep;
 
     void Awake()
     {
@@ -72,8 +81,14 @@ public class PlayExeMessage : MonoBehaviour
             Place(racer);
         }
         level.CurrentNitrogenCount = Mathf.Clamp(GameData.selectedProp.nitrogenValue * (GameData.selectedProp.isReserve ? 2 : 1), 0, NitrogenCapacity());
-        MenuRootController.instance.ShowMenu(MenuType.COUNT_DOWN);
+        // 加载界面先看到本关场景已加载（关闭车库镜头，教程关卡显示引导板），再显示倒计时
+        Invoke("ShowCountDown", 0f);
         InvokeRepeating("CountDown", 1f, 1f);
+    }
+
+    void ShowCountDown()
+    {
+        MenuRootController.instance.ShowMenu(MenuType.COUNT_DOWN);
     }
 
     void CountDown()
@@ -135,6 +150,10 @@ public class PlayExeMessage : MonoBehaviour
             {
                 level.SpiralCount++;
             }
+        }
+        if (GameData.isInGuideScene && guideStep < guideSteps.Length && reached >= guideWaypoints[guideStep])
+        {
+            ShowGuideStep();
         }
         HitObstacles();
         level.CurrentRank = 1;
@@ -199,6 +218,19 @@ public class PlayExeMessage : MonoBehaviour
         {
             player.lateral = Mathf.Min(roadHalfWidth, player.lateral + turn);
         }
+    }
+
+    // 教程关卡：显示下一步的提示，比赛暂停到提示关闭；发射导弹一步先开放导弹，结束一步之后不再比赛
+    void ShowGuideStep()
+    {
+        GuideType step = guideSteps[guideStep++];
+        if (step == GuideType.SHOOT_MISSILE)
+        {
+            GameData.useMissileEnable = true;
+        }
+        isOver = step == GuideType.FINISH;
+        GuideExeMessage.instance.ShowGuide(step);
+        Time.timeScale = 0f;
     }
 
     // 玩家起跑后经过的路点数

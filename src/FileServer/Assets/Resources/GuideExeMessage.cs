@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 新手引导的执行：显示和关闭各个引导步骤的提示；选完武器后菜单引导结束
+/// 新手引导的执行：显示和关闭各个引导步骤的提示，提示显示时比赛暂停；教程关卡与菜单引导的结束
 /// </summary>
 public class GuideExeMessage : MonoBehaviour
 {
@@ -37,6 +37,7 @@ public class GuideExeMessage : MonoBehaviour
 			return;
 		}
 		isShowing = false;
+		Time.timeScale = 1f;
 		if (hints[(int)currentType] != null)
 		{
 			hints[(int)currentType].SetActive(false);
@@ -46,14 +47,25 @@ public class GuideExeMessage : MonoBehaviour
 		{
 			FinishMenuGuide();
 		}
+		else if (currentType == GuideType.FINISH)
+		{
+			FinishGuideLevel();
+		}
 	}
 
-	// 菜单引导完成：保存不再需要引导，首次进入游戏结束
+	// 菜单引导完成：保存不再需要引导
 	void FinishMenuGuide()
 	{
 		GameData.isShowMenuGuide = false;
 		GameData.isNeedMenuGuide = UserAllInfo.allInfo.SettingDatas.isNeedMenuGuide = false;
 		CommonUtil.SetDataBool("isNeedMenuGuide", false);
+	}
+
+	// 教程关卡完成：首次进入游戏结束，回到菜单继续菜单引导
+	void FinishGuideLevel()
+	{
+		GameData.isInGuideScene = false;
 		InterfaceForServer.FirstIntoGameChange(false);
+		PlayExeMessage.instance.BackMain();
 	}
 }
