@@ -143,7 +143,7 @@ public class OnlineTests : GameTest
         phone.Do("tap OpenGoldButton", "tap MotorPromoCloseButton", "tap BigSpreeCloseButton", "tap ExchangeButton");
         string wrong = phone.Do("type ExchangeCodeInput NOSUCHCODE", "tap ExchangeInputOKButton", "wait 1", "show");
         Assert.Contains("label ExchangeError: 兑换码无效", wrong);
-        string reward = phone.Do("type ExchangeCodeInput FENGYUN2024", "tap ExchangeInputOKButton", "wait 1", "show");
+        string reward = phone.Do("type ExchangeCodeInput FENGYUN 2024", "tap ExchangeInputOKButton", "wait 1", "show");
         Assert.Contains("dialog: ExchangeReward", reward);
         Assert.Contains("label Reward: 金币 2000", reward);
         Assert.Contains("label Reward: 钻石 20", reward);
@@ -214,6 +214,18 @@ public class OnlineTests : GameTest
         EachShows(phone, "Timeout", "NickNameOKButton");
         phone.Do("tap NickNameCloseButton");
         EachShows(phone, "Timeout", "CompetitionButton", "ShowNoticeInfoButton");
+
+        // an error page in the server's place is no answer either, and the next request still goes
+        var page = new System.Net.HttpListener();
+        page.Prefixes.Add(url);
+        page.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            for (System.Net.HttpListenerContext c; (c = page.GetContext()) != null; c.Response.Close())
+                c.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes("<html>502 Bad Gateway</html>"));
+        });
+        EachShows(phone, "Timeout", "CompetitionButton", "ShowNoticeInfoButton");
+        page.Close();
         phone.Dispose();
     }
 }

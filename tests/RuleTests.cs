@@ -42,6 +42,9 @@ public class RuleTests
         // Saving again replaces the value.
         CommonUtil.SetDataInt("GoldCount", 0);
         Assert.Equal(0, CommonUtil.GetDataInt("GoldCount", 99));
+
+        // a key longer than eight characters decrypts as it encrypts, with its first eight
+        Assert.Equal("1234", StringEncryption.DecryptDES(StringEncryption.EncryptDES("1234", "CHANGEME2"), "CHANGEME2"));
     }
 
     [Fact]

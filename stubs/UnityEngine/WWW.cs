@@ -17,7 +17,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -45,6 +45,11 @@ namespace UnityEngine
                 error = e.Message;
             }
             isDone = true;
+        }
+
+        // The request ended in the constructor: nothing is left to release.
+        public void Dispose()
+        {
         }
     }
 }

@@ -39,7 +39,7 @@ public class StringEncryption
     {
         try
         {
-            byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey);
+            byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
             byte[] rgbIV = StringEncryption.Keys;
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
             DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();

@@ -1651,7 +1651,7 @@ public class InterfaceForServer : MonoBehaviour {
 
 	public static void CompetitionEnd(bool isNeedWait, int gold, int diamond, int motorindex, int weaponindex, Action<bool> ondone = null)
 	{
-		SetWaiting(true);
+		SetWaiting(isNeedWait);
 		if (GameData.IsNeedPost)
 		{
 			Client.ClientLogin.ins.TryToPostAllData((WebCallBackType webCallBack) =>

@@ -85,9 +85,18 @@ public class WebManager : MonoBehaviour
 			}
 			else
 			{
-				JToken result = JObject.Parse(www.text)["result"];
-				item.CallBackType = result == null || result.Type == JTokenType.Null ? WebCallBackType.CanNotReceive : WebCallBackType.Normal;
+				try
+				{
+					JToken result = JObject.Parse(www.text)["result"];
+					item.CallBackType = result == null || result.Type == JTokenType.Null ? WebCallBackType.CanNotReceive : WebCallBackType.Normal;
+				}
+				catch (JsonReaderException)
+				{
+					// 应答不是JSON（如出错页面），当作没有应答
+					item.CallBackType = WebCallBackType.QuitData;
+				}
 			}
+			www.Dispose();
 			if (item.CallBack != null)
 			{
 				item.CallBack(item);
