@@ -168,6 +168,8 @@ public class GarageTests : GameTest
         dynamic motors = phone.Get("GameData", "motorDatas");
         Assert.False((bool)motors[9].isLock);
         Assert.Equal(95, (int)phone.Get("GameData", "diamondCount"));
+        Assert.DoesNotContain((System.Collections.Generic.IEnumerable<dynamic>)phone.Call("UnityEngine.EngineDriver", "AllObjects"),
+            go => go.name == "MotorPromoCamera" && (bool)go.activeSelf);
         phone.Dispose();
     }
 }

@@ -38,6 +38,7 @@ public class LevelTests : GameTest
         Assert.Contains("sprite RankStar2: Star", info);
         Assert.DoesNotContain("RankStar3", info);
         Assert.Contains("label RecordTime: 最佳记录 [FFFF00]01:35.500[-]", info);
+        Assert.Contains("label BestRank: 第二名", phone.Do("tap BackButton", "tap Level1-1", "wait 1", "show"));
         phone.Dispose();
     }
 

@@ -122,7 +122,7 @@ public class RaceTests : GameTest
     [Fact]
     public void FinishingShowsTheResultSavesItAndOpensTheNextLevel()
     {
-        Phone phone = Race(save => { save.gold = 100; save.userMotorDatas[10].islock = false; save.motorShowIndex = 10; });
+        Phone phone = Race(save => { save.gold = 100; save.userMotorDatas[10].islock = false; save.motorShowIndex = 10; }, "Level1-1", "AutoAttackToggle");
         string over = phone.Do("wait 45", "show");
         Assert.Contains("menu: OVER", over);
         Assert.Contains("label OverRank: 第一名", over);
@@ -143,6 +143,12 @@ public class RaceTests : GameTest
 
         Assert.Contains("menu: COUNT_DOWN", phone.Do("tap NextLevelButton", "wait 1", "show"));
         Assert.Equal(1, (int)Level(phone).levelIndex);
+
+        // the next one, a knockout, lost: no new record
+        phone.Do("wait 5", "press BrakeButton");
+        string lost = phone.Do("wait 27", "show");
+        Assert.Contains("label OverRank: 第六名", lost);
+        Assert.DoesNotContain("OverBestRecord", lost);
         phone.Dispose();
     }
 

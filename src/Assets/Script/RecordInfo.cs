@@ -61,6 +61,7 @@ public class RecordInfo : MonoBehaviour
 						} else {
 								levelData = showController.SelectedLevel ();
 								UpdateStarsInfoLabel ();
+								playRank = -1;
 						}
 						isUpdated = true;
 				}

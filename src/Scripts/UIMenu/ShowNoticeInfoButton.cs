@@ -58,7 +58,7 @@ public class ShowNoticeInfoButton : MonoBehaviour {
 			
 
 		}else{
-			newNoticeInfoNum=0;
+			newNoticeInfoNum = showNoticeInfoNum = 0;
 		}
 
 		for(int i=0;i<newNoticeInfoNum;i++){

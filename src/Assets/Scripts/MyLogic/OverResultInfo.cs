@@ -63,6 +63,7 @@ public class OverResultInfo : MonoBehaviour {
 	
 	void CalculateResult(){
 		GetCoinCount = 0;
+		isNewRecord = false;
 		RecordRank();
 		RecordTask();
 		switch (GameData.selectedLevel.levelType) {
@@ -308,8 +309,10 @@ public class OverResultInfo : MonoBehaviour {
 	}
 	
 	public void ShowTaskStarOne(){
-		if(GameData.isLoadComp)
+		if(GameData.isLoadComp){
+			ShowCountLabel();
 			return;
+		}
 		
 		if (!isTaskFinish (GameData.selectedLevel.tasks [0])) {
 			ShowTaskStarTwo();

@@ -172,7 +172,9 @@ public class DialogRootController : MonoBehaviour
 	}
 
 	public void CloseAllDialog(){
-		DialogStack.Clear();
+		while (DialogStack.Count > 0){
+			CloseDialog();
+		}
 	}
 	
 	void SetDialogActive(DialogContainer dialog, bool isActive)

@@ -74,6 +74,9 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
 		}
 
 		InterfaceForServer.GetMyRanking (true, CompetitionController.instance.competitions [GameData.nowCompetitionArrayPostion].actId, GameData.nowCompetitionArrayPostion, (bool ondone) => {
+			// 应答前已关闭的面板不再添加奖励
+			if (!gameObject.activeInHierarchy)
+				return;
 			if (ondone) {
 				int nowCompetitionPos = GameData.nowCompetitionArrayPostion;
 				if (CompetitionController.instance.competitions [nowCompetitionPos].playerRanking == 0) {

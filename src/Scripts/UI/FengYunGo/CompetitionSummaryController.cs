@@ -117,6 +117,7 @@ public class CompetitionSummaryController : MonoBehaviour
 		for (int i = 0; i < CompetitionController.instance.playerRewards.Length; i++) {
 			if (CompetitionController.instance.finishedCompetitions [index].actId != CompetitionController.instance.playerRewards [i].actid) {
 				index += 1;
+				insertPos = 12;
 				CompetitionController.instance.finishedCompetitions [index] = new FinishedCompetition ();
 				CompetitionController.instance.finishedCompetitions [index].calculatedRewardInfo.rewardInfo [0] = CompetitionController.instance.finishedCompetitions [index].actId = CompetitionController.instance.playerRewards [i].actid;
 				CompetitionController.instance.finishedCompetitions [index].actName = CompetitionController.instance.playerRewards [i].actname;

@@ -40,10 +40,6 @@ public class NickNameOKButton : MonoBehaviour {
             limitedLabel.SetActive(true);
             return;
         }
-        UserAllInfo.allInfo.nickname = filter;
-
-        CommonUtil.SetDataString("NickName", UserAllInfo.allInfo.nickname);
-
         if (!InterfaceForServer.isNetworkConnected())
         {
             DialogRootController.instance.ShowDialog(DialogType.NoConnection);
@@ -56,6 +52,8 @@ public class NickNameOKButton : MonoBehaviour {
             {
                 if (!GameData.existNickName)
                 {
+                    UserAllInfo.allInfo.nickname = filter;
+                    CommonUtil.SetDataString("NickName", UserAllInfo.allInfo.nickname);
                     initLabels();
                     GameData.isInputedNickName = true;
                     DialogRootController.instance.CloseDialog();

@@ -44,7 +44,7 @@ public class MotorPromoDialog : MonoBehaviour {
 		}
 	}
 	
-	void OnDisEnable(){
+	void OnDisable(){
 		motorPromoCamera.SetActive(false);
 	}
 	

@@ -30,7 +30,7 @@ public class BuyDiamondButton : MonoBehaviour {
 		
 		if(handselCost.type != CostType.None) {
 			handselCountLabel.text = "已送[FFF000]" +
-			Mathf.CeilToInt (100 * handselCost.value / (payCost.value * CostInfo.YuanToDiamond)) + "%[-]";
+			Mathf.CeilToInt (100f * handselCost.value / (payCost.value * CostInfo.YuanToDiamond)) + "%[-]";
 		} else {
 			handselCountLabel.text = "全价";
 		}

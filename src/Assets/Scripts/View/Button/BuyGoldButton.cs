@@ -17,7 +17,7 @@ public class BuyGoldButton : MonoBehaviour {
 		
 		if(handselCost.type != CostType.None) {
 			handselCountLabel.text = "已送[FFF000]" +
-			Mathf.CeilToInt (100 * handselCost.value / (payCost.value * CostInfo.DiamondToGold)) + "%[-]";
+			Mathf.CeilToInt (100f * handselCost.value / (payCost.value * CostInfo.DiamondToGold)) + "%[-]";
 		} else {
 			handselCountLabel.text = "全价";
 		}

@@ -11,7 +11,7 @@ public class ExchangeInputOKButton : MonoBehaviour {
 	}
 	
 	void Update () {
-		exchangeCode.label.text.Replace (" ", string.Empty);
+		exchangeCode.label.text = exchangeCode.label.text.Replace (" ", string.Empty);
 	}
 	
 	void OnClick () {

@@ -52,7 +52,7 @@ public class ExchangeRewardInputOKButton : MonoBehaviour {
 	}
 	
 	void Update () {
-		NickName.label.text.Replace (" ", string.Empty);
+		NickName.label.text = NickName.label.text.Replace (" ", string.Empty);
 	}
 	
 	void OnClick () {
