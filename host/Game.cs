@@ -65,6 +65,8 @@ public class Game
         string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return string.Empty;
+        if (words.Length == 1 && new[] { "tap", "press", "release", "type", "drag", "wait", "tilt", "net" }.Contains(words[0]))
+            return words[0] + " needs an argument\n";
         string output = string.Empty;
         GameObject target = null;
         if (words.Length > 1 && (words[0] == "tap" || words[0] == "press" || words[0] == "release" || words[0] == "type"))
@@ -96,7 +98,7 @@ public class Game
                 Input.SetKey(KeyCode.Escape, false);
                 break;
             case "drag":
-                Drag(line.Split(' ').Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray());
+                Drag(line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray());
                 break;
             case "wait":
                 EngineDriver.Wait(float.Parse(words[1], CultureInfo.InvariantCulture));

@@ -42,6 +42,9 @@ public class GarageTests : GameTest
 
         string last = phone.Do(Swipes(Previous, 1)) + phone.Do("show");
         Assert.Contains("label MotorInfo/MotorName: S级创战纪", last);
+        // a swipe typed with spaces to spare swipes as well
+        string spaced = phone.Do("press MotorViewButton", "drag 600 300  300 300 ", "release MotorViewButton", "wait 1", "show");
+        Assert.Contains("label MotorInfo/MotorName: D级豪爵郎", spaced);
         Assert.Contains("menu: MOTOR_VIEW", phone.Do("tap MotorViewButton", "show"));
         phone.Dispose();
     }

@@ -116,6 +116,15 @@ public class RaceTests : GameTest
         Assert.False((bool)phone.Get("GameData", "isStartToPlay"));
         Assert.Null(phone.Call("UnityEngine.GameObject", "Find", "PlayExeMessage"));
         Assert.Single((IEnumerable<dynamic>)phone.Call("UnityEngine.EngineDriver", "AllObjects"), go => go.name == "UI");
+
+        // the random prop (a start sprint with this seed) is used up by its race: a restart has it no more
+        phone.Do("tap Level1-1", "tap StartButton", "tap StartButton");
+        phone.Call("UnityEngine.Random", "InitState", 1);
+        phone.Do("tap RollBuyButton", "tap StartButton", "wait 1");
+        dynamic props = phone.Get("PropSelectedInfo", "instance");
+        Assert.True((bool)props.isStartSprint);
+        phone.Do("wait 6", "tap PauseButton", "tap RestartButton", "wait 1");
+        Assert.False((bool)props.isStartSprint);
         phone.Dispose();
     }
 

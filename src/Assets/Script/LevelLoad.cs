@@ -144,6 +144,7 @@ public class LevelLoad : MonoBehaviour
 				InitMotorInfo ();
 				if (!GameData.isInGuideScene) {
 						InitWeaponInfo ();
+						GameData.randomProp = null;
 				}
 
 				asyncOP = Application.LoadLevelAsync (GameData.selectedLevel.levelScene);

@@ -439,7 +439,7 @@ public class PlayExeMessage : MonoBehaviour
         if (target != null)
         {
             target.fsm.processEvent(MotorFSM.Event.CRASH, null);
-            GameData.selectedLevel.CurrentNitrogenCount += 10;
+            GameData.selectedLevel.CurrentNitrogenCount = Mathf.Min(NitrogenCapacity(), GameData.selectedLevel.CurrentNitrogenCount + 10);
         }
     }
 
