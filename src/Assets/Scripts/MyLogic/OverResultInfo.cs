@@ -160,7 +160,6 @@ public class OverResultInfo : MonoBehaviour {
 	}
 	
 	void RecordTime(){
-		isNewRecord = false;
 		GameData.selectedLevel.recordTime = CommonUtil.GetDataFloat ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "RecordTime", 0f);
 		if (GameData.selectedLevel.recordTime == 0 || GameData.selectedLevel.recordTime > GameData.selectedLevel.OverTime) {
 			isNewRecord = true;

@@ -52,7 +52,6 @@ public class NickNameOKButton : MonoBehaviour {
             {
                 if (!GameData.existNickName)
                 {
-                    UserAllInfo.allInfo.nickname = filter;
                     CommonUtil.SetDataString("NickName", UserAllInfo.allInfo.nickname);
                     initLabels();
                     GameData.isInputedNickName = true;
