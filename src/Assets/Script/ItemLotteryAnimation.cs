@@ -31,7 +31,7 @@ public class ItemLotteryAnimation : MonoBehaviour
 	
 		void MoveCenter ()
 		{
-				iTween.MoveTo (gameObject, iTween.Hash ("x", (float)fatherUIPanel.GetViewSize ().x / 2 - 105, "islocal", true, "time", 0.5f, "oncomplete", "ChangeBack"));
+				iTween.MoveTo (gameObject, iTween.Hash ("x", fatherUIPanel.GetViewSize ().x / 2 - 105, "islocal", true, "time", 0.5f, "oncomplete", "ChangeBack"));
 		}
 
 		void ChangeBack ()
@@ -49,6 +49,6 @@ public class ItemLotteryAnimation : MonoBehaviour
 
 		void MoveBack ()
 		{
-				iTween.MoveTo (gameObject, iTween.Hash ("x", (float)originPositonX, "islocal", true, "time", 0.5f, "oncompletetarget", ResetTagert, "oncomplete", "AnimationFinished"));
+				iTween.MoveTo (gameObject, iTween.Hash ("x", originPositonX, "islocal", true, "time", 0.5f, "oncompletetarget", ResetTagert, "oncomplete", "AnimationFinished"));
 		}
 }

@@ -51,13 +51,13 @@ public class GameAnalytics : MonoBehaviour
         switch (type)
         {
             case CostType.Gold:
-                Umeng.GA.Bonus((double)coinCount, source);
+                Umeng.GA.Bonus(coinCount, source);
                 break;
             case CostType.Diamond:
-                Umeng.GA.Bonus((double)(coinCount * CostInfo.DiamondToGold), source);
+                Umeng.GA.Bonus(coinCount * CostInfo.DiamondToGold, source);
                 break;
             case CostType.Yuan:
-                Umeng.GA.Bonus((double)(coinCount * CostInfo.YuanToDiamond * CostInfo.DiamondToGold), source);
+                Umeng.GA.Bonus(coinCount * CostInfo.YuanToDiamond * CostInfo.DiamondToGold, source);
                 break;
             default:
                 break;

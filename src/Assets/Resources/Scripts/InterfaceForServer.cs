@@ -1494,7 +1494,7 @@ public class InterfaceForServer : MonoBehaviour {
 							{
 								CompetitionController.instance.hasMyRanking = true;
 								CompetitionController.instance.competitions[i].playerRanking = JsonConvert.DeserializeObject<int>(result["result"][0].ToString());
-								CompetitionController.instance.competitions[i].recordTime = Convert.ToSingle((object)JsonConvert.DeserializeObject<float>(result["result"][1].ToString()));
+								CompetitionController.instance.competitions[i].recordTime = JsonConvert.DeserializeObject<float>(result["result"][1].ToString());
 								CompetitionController.instance.competitions[i].isFirst = JsonConvert.DeserializeObject<int>(result["result"][2].ToString());
 							}
 							else
@@ -1542,7 +1542,7 @@ public class InterfaceForServer : MonoBehaviour {
 					{
 						CompetitionController.instance.hasMyRanking = true;
 						CompetitionController.instance.competitions[i].playerRanking = JsonConvert.DeserializeObject<int>(result["result"][0].ToString());
-						CompetitionController.instance.competitions[i].recordTime = Convert.ToSingle((object)JsonConvert.DeserializeObject<float>(result["result"][1].ToString()));
+						CompetitionController.instance.competitions[i].recordTime = JsonConvert.DeserializeObject<float>(result["result"][1].ToString());
 						CompetitionController.instance.competitions[i].isFirst = JsonConvert.DeserializeObject<int>(result["result"][2].ToString());
 					}
 					else
