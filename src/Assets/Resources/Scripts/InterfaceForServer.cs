@@ -10,7 +10,7 @@ public class InterfaceForServer : MonoBehaviour {
 	public static float timeNow;
 	public static float timeOut =5.0f;
 
-	public static WebItem webItem = webItem = new WebItem();
+	public static WebItem webItem = new WebItem();
 	public static InterfaceForServer instance;
 	public bool isTestNoConnect = false;
 	
