@@ -960,9 +960,8 @@ public class InterfaceForServer : MonoBehaviour {
 
 	public static void BuyFirstSpree(Action<bool> ondone = null)
 	{
-		AllInfo.UserAllDatas userallInfo = UserAllInfo.allInfo;
-		GameData.diamondCount = userallInfo.diamond += 99;
-		GameData.goldCount = userallInfo.gold += 4999;
+		GameData.diamondCount = UserAllInfo.allInfo.diamond += 99;
+		GameData.goldCount = UserAllInfo.allInfo.gold += 4999;
 		GameData.propDatas[1].propCount = UserAllInfo.allInfo.propDatas[1].propCount += 5;
 		GameData.propDatas[6].propCount = UserAllInfo.allInfo.propDatas[6].propCount += 10;
 		GameData.seasonDatas[1].isLock = UserAllInfo.allInfo.seasonDatas[1].isLock = false;
@@ -1002,9 +1001,8 @@ public class InterfaceForServer : MonoBehaviour {
 
 	public static void BuyBigSpree(Action<bool> ondone = null)
 	{
-		AllInfo.UserAllDatas userallInfo = UserAllInfo.allInfo;
-		GameData.diamondCount = userallInfo.diamond += 599;
-		GameData.goldCount = userallInfo.gold += 39999;
+		GameData.diamondCount = UserAllInfo.allInfo.diamond += 599;
+		GameData.goldCount = UserAllInfo.allInfo.gold += 39999;
 		GameData.propDatas[6].propCount = UserAllInfo.allInfo.propDatas[6].propCount += 30;
 		GameData.weaponDatas[3].weaponCount = UserAllInfo.allInfo.weaponDatas[3].weaponCount += 30;
 		for (int i = 1; i < 6; i++)
@@ -1115,8 +1113,7 @@ public class InterfaceForServer : MonoBehaviour {
 	
 	public static void BuyGoldSpree(Action<bool> ondone = null)
 	{
-		AllInfo.UserAllDatas userallInfo = UserAllInfo.allInfo;
-		GameData.goldCount = userallInfo.gold += 9999;
+		GameData.goldCount = UserAllInfo.allInfo.gold += 9999;
 		GameData.propDatas[2].propCount = UserAllInfo.allInfo.propDatas[2].propCount += 4;
 		GameData.propDatas[1].propCount = UserAllInfo.allInfo.propDatas[1].propCount += 6;
 		GameData.propDatas[3].propCount = UserAllInfo.allInfo.propDatas[3].propCount += 5;
@@ -1152,8 +1149,7 @@ public class InterfaceForServer : MonoBehaviour {
 	
 	public static void BuyWeaponSpree(Action<bool> ondone = null)
 	{
-		AllInfo.UserAllDatas userallInfo = UserAllInfo.allInfo;
-		GameData.goldCount = userallInfo.gold += 2999;
+		GameData.goldCount = UserAllInfo.allInfo.gold += 2999;
 		GameData.weaponDatas[3].weaponCount = UserAllInfo.allInfo.weaponDatas[3].weaponCount += 15;
 		GameData.weaponDatas[1].weaponCount = UserAllInfo.allInfo.weaponDatas[1].weaponCount += 8;
 		GameData.weaponDatas[2].weaponCount = UserAllInfo.allInfo.weaponDatas[2].weaponCount += 8;
@@ -1190,9 +1186,8 @@ public class InterfaceForServer : MonoBehaviour {
 	
 	public static void BuyBlessSpree(Action<bool> ondone = null)
 	{
-		AllInfo.UserAllDatas userallInfo = UserAllInfo.allInfo;
-		GameData.diamondCount = userallInfo.diamond += 1;
-		GameData.goldCount = userallInfo.gold += 100;
+		GameData.diamondCount = UserAllInfo.allInfo.diamond += 1;
+		GameData.goldCount = UserAllInfo.allInfo.gold += 100;
 		GameData.weaponDatas[3].weaponCount = UserAllInfo.allInfo.weaponDatas[3].weaponCount += 1;
 		GameData.propDatas[6].propCount = UserAllInfo.allInfo.propDatas[6].propCount += 1;
 		CommonUtil.SetDataInt("DiamondCount", GameData.diamondCount);
