@@ -165,7 +165,7 @@ public class LevelLoad : MonoBehaviour
 				GameData.selectedLevel.CurrentRank = GameData.selectedLevel.GetPlayerCount ();
 				GameData.selectedLevel.CurrentTime = 0f;
 				GameData.selectedLevel.CurrentNitrogenCount = 0f;
-				GameData.selectedLevel.CurrentCountDownTime = 25f;
+				GameData.selectedLevel.CurrentCountDownTime = GameData.baseKnockoutTime;
 				GameData.selectedLevel.OverRank = GameData.selectedLevel.GetPlayerCount ();
 				GameData.selectedLevel.OverTime = 0f;
 				GameData.selectedLevel.isResetGame = false;
@@ -177,9 +177,9 @@ public class LevelLoad : MonoBehaviour
 		void InitMotorInfo ()
 		{
 				GameData.selectedMotor.CurrentEngineValue = GameData.selectedMotor.motorUnits [0].unitGradeInfos [GameData.selectedMotor.motorUnits [0].unitGrade].unitValue;
-				GameData.selectedMotor.CurrentBrakeValue = (1 + GameData.selectedMotor.motorUnits [1].unitGradeInfos [GameData.selectedMotor.motorUnits [1].unitGrade].unitValue / 1000f) * 500;
+				GameData.selectedMotor.CurrentBrakeValue = (1 + GameData.selectedMotor.motorUnits [1].unitGradeInfos [GameData.selectedMotor.motorUnits [1].unitGrade].unitValue / GameData.motorUnitMaxValue) * GameData.motorBrakeBaseValue;
 				GameData.selectedMotor.CurrentNitrogenValue = (1 + GameData.selectedMotor.motorUnits [2].unitGradeInfos [GameData.selectedMotor.motorUnits [2].unitGrade].unitValue / 100f) * GameData.selectedMotor.CurrentEngineValue;
-				GameData.selectedMotor.CurrentMissRate = 1 - 0.02f * GameData.selectedMotor.motorUnits [1].unitGrade;
+				GameData.selectedMotor.CurrentMissRate = 1 - GameData.baseMissRate * GameData.selectedMotor.motorUnits [1].unitGrade;
 				if (GameData.selectedProp.isPerformance) {
 						GameData.selectedMotor.CurrentEngineValue = GameData.selectedMotor.CurrentEngineValue * (1 + GameData.selectedProp.performanceValue / 100f);
 						GameData.selectedMotor.CurrentBrakeValue = GameData.selectedMotor.CurrentBrakeValue * (1 + GameData.selectedProp.performanceValue / 100f);

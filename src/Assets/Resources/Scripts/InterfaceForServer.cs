@@ -762,7 +762,7 @@ public class InterfaceForServer : MonoBehaviour {
 	
 	public static void AllMotorUnitsLevelUp(int motorindex, Action<bool> ondone = null)
 	{
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < GameData.motorUnitCount; i++)
 		{
 			GameData.motorDatas[motorindex].motorUnits[i].unitGrade = UserAllInfo.allInfo.userMotorDatas[motorindex].MotorUnits[i].unitGrade = 5;
 			CommonUtil.SetDataInt("Motor" + motorindex + "Unit" + i, 5);
@@ -795,7 +795,7 @@ public class InterfaceForServer : MonoBehaviour {
 
 	public static void CheckpointEnd(int seasonindex, int checkpointindex, int gold, int diamond, int playerrank, float recordtime, int motorindex, int weaponindex, bool task1, bool task2, Action<bool> ondone = null)
 	{
-		for (int i = 1; i < 7; i++)
+		for (int i = 1; i < GameData.propCount; i++)
 		{
 			UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
 		}
@@ -810,12 +810,12 @@ public class InterfaceForServer : MonoBehaviour {
 			UserAllInfo.allInfo.userMotorDatas[motorindex].islock = UserAllInfo.allInfo.userMotorDatas[motorindex].isHired ? false : true;
 		}
 		
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < GameData.propCount; i++)
 		{
 			GameData.propDatas[i].propCount = UserAllInfo.allInfo.propDatas[i].propCount;
 			CommonUtil.SetDataInt("Prop" + i + "Count", GameData.propDatas[i].propCount);
 		}
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < GameData.weaponCount; i++)
 		{
 			GameData.weaponDatas[i].weaponCount = UserAllInfo.allInfo.weaponDatas[i].weaponCount;
 			CommonUtil.SetDataInt("Weapon" + i + "Count", GameData.weaponDatas[i].weaponCount);
@@ -842,10 +842,10 @@ public class InterfaceForServer : MonoBehaviour {
 		CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "Task" + 1, task2);
 		CommonUtil.SetDataBool("Season" + seasonindex + "Level" + checkpointindex + "New", false);
 		GameData.allStarCount = 0;
-		for (int i = 0; i < 6; i++)
+		for (int i = 0; i < GameData.seasonCount; i++)
 		{
 			GameData.seasonDatas[i].starCount = 0;
-			for (int j = 0; j < 6; j++)
+			for (int j = 0; j < GameData.levelCount; j++)
 			{
 				GameData.seasonDatas[i].levelDatas[j].starCount = 0;
 				GameData.seasonDatas[i].levelDatas[j].starCount = UserAllInfo.allInfo.seasonDatas[i].checkpointDatas[j].playerRank <= 3 && UserAllInfo.allInfo.seasonDatas[i].checkpointDatas[j].playerRank >= 1 ? 4 - UserAllInfo.allInfo
@@ -1005,7 +1005,7 @@ public class InterfaceForServer : MonoBehaviour {
 		GameData.goldCount = UserAllInfo.allInfo.gold += 39999;
 		GameData.propDatas[6].propCount = UserAllInfo.allInfo.propDatas[6].propCount += 30;
 		GameData.weaponDatas[3].weaponCount = UserAllInfo.allInfo.weaponDatas[3].weaponCount += 30;
-		for (int i = 1; i < 6; i++)
+		for (int i = 1; i < GameData.seasonCount; i++)
 		{
 			GameData.seasonDatas[i].isLock = UserAllInfo.allInfo.seasonDatas[i].isLock = false;
 			CommonUtil.SetDataBool("Season" + i + "Lock", false);
@@ -1653,7 +1653,7 @@ public class InterfaceForServer : MonoBehaviour {
 			{
 				if (webCallBack == WebCallBackType.CanNotReceive)
 				{
-					for (int i = 1; i < 7; i++)
+					for (int i = 1; i < GameData.propCount; i++)
 					{
 						UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
 					}
@@ -1683,11 +1683,11 @@ public class InterfaceForServer : MonoBehaviour {
 						}
 						if (callback.Success)
 						{
-							for (int i = 0; i < 7; i++)
+							for (int i = 0; i < GameData.propCount; i++)
 							{
 								GameData.propDatas[i].propCount = UserAllInfo.allInfo.propDatas[i].propCount;
 							}
-							for (int i = 0; i < 4; i++)
+							for (int i = 0; i < GameData.weaponCount; i++)
 							{
 								GameData.weaponDatas[i].weaponCount = UserAllInfo.allInfo.weaponDatas[i].weaponCount;
 							}
@@ -1720,7 +1720,7 @@ public class InterfaceForServer : MonoBehaviour {
 		}
 		else
 		{
-			for (int i = 1; i < 7; i++)
+			for (int i = 1; i < GameData.propCount; i++)
 			{
 				UserAllInfo.allInfo.propDatas[i].propCount = GameData.propDatas[i].propCount < 0 ? 0 : GameData.propDatas[i].propCount;
 			}
@@ -1750,11 +1750,11 @@ public class InterfaceForServer : MonoBehaviour {
 				}
 				if (callback.Success)
 				{
-					for (int i = 0; i < 7; i++)
+					for (int i = 0; i < GameData.propCount; i++)
 					{
 						GameData.propDatas[i].propCount = UserAllInfo.allInfo.propDatas[i].propCount;
 					}
-					for (int i = 0; i < 4; i++)
+					for (int i = 0; i < GameData.weaponCount; i++)
 					{
 						GameData.weaponDatas[i].weaponCount = UserAllInfo.allInfo.weaponDatas[i].weaponCount;
 					}
