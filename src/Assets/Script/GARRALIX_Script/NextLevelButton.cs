@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class NextLevelButton :MonoBehaviour{
 
-    public NextLevelButton()
-    {
-    }
-
     public void OnClick()
     {
         PlayExeMessage.instance.NextLevel();

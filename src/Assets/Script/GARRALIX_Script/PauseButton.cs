@@ -4,10 +4,6 @@ using UnityEngine;
 /// </summary>
 public class PauseButton : MonoBehaviour {
 
-    public PauseButton()
-    {
-    }
-
     public void OnClick()
     {
         PlayExeMessage.instance.PauseGame();

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class ResetButton : MonoBehaviour {
 
-    public ResetButton()
-    {
-    }
-
     public void OnClick()
     {
         PlayExeMessage.instance.ResetGame();

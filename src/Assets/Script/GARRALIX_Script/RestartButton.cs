@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class RestartButton : MonoBehaviour{
 
-    public RestartButton()
-    {
-    }
-
     public void OnClick()
     {
         PlayExeMessage.instance.RestartGame();

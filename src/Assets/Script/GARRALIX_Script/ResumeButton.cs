@@ -4,10 +4,6 @@ using UnityEngine;
 /// </summary>
 public class ResumeButton :MonoBehaviour{
 
-    public ResumeButton()
-    {
-    }
-
     public void OnClick()
     {
         PlayExeMessage.instance.ResumeGame();
