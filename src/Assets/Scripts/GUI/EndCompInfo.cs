@@ -25,7 +25,7 @@ public class EndCompInfo : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        recordTask = new bool[2];
+        recordTask = new bool[GameData.levelTaskCount];
 	}
 
 	void OnEnable()
@@ -81,19 +81,19 @@ public class EndCompInfo : MonoBehaviour {
         MissionDataCollector.CollectCoinGet(GameData.selectedLevel.GetCoinCount);
 		
 		// Roller
-		GetCoinCount += GameData.selectedLevel.RollerCount * 7;
+		GetCoinCount += GameData.selectedLevel.RollerCount * GameData.levelDefaultCoinRoller;
         MissionDataCollector.CollectRoller(GameData.selectedLevel.RollerCount);
 		
 		// Spiral
-		GetCoinCount += GameData.selectedLevel.SpiralCount * 8;
+		GetCoinCount += GameData.selectedLevel.SpiralCount * GameData.levelDefaultCoinSpiral;
         MissionDataCollector.CollectSpiral(GameData.selectedLevel.SpiralCount);
 		
 		// KnockedCount
-		GetCoinCount += GameData.selectedLevel.KnockedCount * 5;
+		GetCoinCount += GameData.selectedLevel.KnockedCount * GameData.levelDefaultCoinKnocked;
         MissionDataCollector.CollectKnocked(GameData.selectedLevel.KnockedCount);
 		
 		// Undamage
-		GetCoinCount += (GameData.selectedLevel.DamageCount <= 0 ? 25 : 0);
+		GetCoinCount += (GameData.selectedLevel.DamageCount <= 0 ? GameData.levelDefaultCoinNoDamage : 0);
 		
 		// Prop
 		if(GameData.selectedProp.isCoin)
@@ -131,13 +131,13 @@ public class EndCompInfo : MonoBehaviour {
         switch (GameData.selectedLevel.OverRank)
 		{
 		case 1:
-			GetCoinCount += 100;
+			GetCoinCount += GameData.levelDefaultCoinRankFirst;
 			break;
 		case 2:
-			GetCoinCount += 80;
+			GetCoinCount += GameData.levelDefaultCoinRankSecond;
 			break;
 		case 3:
-			GetCoinCount += 60;
+			GetCoinCount += GameData.levelDefaultCoinRankThird;
 			break;
 		}
 
@@ -166,7 +166,7 @@ public class EndCompInfo : MonoBehaviour {
         if (GameData.selectedLevel.recordTime == 0 || GameData.selectedLevel.recordTime > GameData.selectedLevel.OverTime)
         {
             isNewRecord = true;
-            GetCoinCount += 100;
+            GetCoinCount += GameData.levelDefaultCoinRecordTime;
             this.recordTime = GameData.selectedLevel.recordTime = GameData.selectedLevel.OverTime;
         }
 

@@ -35,7 +35,7 @@ public class OverResultInfo : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		recordTask = new bool[2];
+		recordTask = new bool[GameData.levelTaskCount];
 	}
 	
 	void OnEnable(){
@@ -87,16 +87,16 @@ public class OverResultInfo : MonoBehaviour {
 		GetCoinCount += GameData.selectedLevel.GetCoinCount;
 		MissionDataCollector.CollectCoinGet (GameData.selectedLevel.GetCoinCount);
 		
-		GetCoinCount += GameData.selectedLevel.RollerCount * 7;
+		GetCoinCount += GameData.selectedLevel.RollerCount * GameData.levelDefaultCoinRoller;
 		MissionDataCollector.CollectRoller (GameData.selectedLevel.RollerCount);
 		
-		GetCoinCount += GameData.selectedLevel.SpiralCount * 8;
+		GetCoinCount += GameData.selectedLevel.SpiralCount * GameData.levelDefaultCoinSpiral;
 		MissionDataCollector.CollectSpiral (GameData.selectedLevel.SpiralCount);
 		
-		GetCoinCount += GameData.selectedLevel.KnockedCount * 5;
+		GetCoinCount += GameData.selectedLevel.KnockedCount * GameData.levelDefaultCoinKnocked;
 		MissionDataCollector.CollectKnocked (GameData.selectedLevel.KnockedCount);
 		
-		GetCoinCount += (GameData.selectedLevel.DamageCount <= 0) ? 25 : 0;
+		GetCoinCount += (GameData.selectedLevel.DamageCount <= 0) ? GameData.levelDefaultCoinNoDamage : 0;
 		if (GameData.selectedProp.isCoin) {
 			GetCoinCount = (int)(GetCoinCount * (1 + GameData.selectedProp.coinValue / 100f));
 		}
@@ -120,13 +120,13 @@ public class OverResultInfo : MonoBehaviour {
 		
 		switch (GameData.selectedLevel.OverRank) {
 		case 1:
-			GetCoinCount += 100;
+			GetCoinCount += GameData.levelDefaultCoinRankFirst;
 			break;
 		case 2:
-			GetCoinCount += 80;
+			GetCoinCount += GameData.levelDefaultCoinRankSecond;
 			break;
 		case 3:
-			GetCoinCount += 60;
+			GetCoinCount += GameData.levelDefaultCoinRankThird;
 			break;
 		default:
 			break;
@@ -163,7 +163,7 @@ public class OverResultInfo : MonoBehaviour {
 		GameData.selectedLevel.recordTime = CommonUtil.GetDataFloat ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "RecordTime", 0f);
 		if (GameData.selectedLevel.recordTime == 0 || GameData.selectedLevel.recordTime > GameData.selectedLevel.OverTime) {
 			isNewRecord = true;
-			GetCoinCount += 100;
+			GetCoinCount += GameData.levelDefaultCoinRecordTime;
 			recordTime = GameData.selectedLevel.recordTime = GameData.selectedLevel.OverTime;
 			CommonUtil.SetDataFloat ("Season" + GameData.selectedLevel.seasonIndex + "Level" + GameData.selectedLevel.levelIndex + "RecordTime", GameData.selectedLevel.OverTime);
 		}
