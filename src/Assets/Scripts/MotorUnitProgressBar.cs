@@ -25,11 +25,11 @@ public class MotorUnitProgressBar : MonoBehaviour {
 			if(type == MotorUnitType.Tire){
 				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue - 30) / (45 - 30),0.13f);
 			}else if(type == MotorUnitType.Power){
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ 185,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ GameData.motorEngineMaxValue,0.13f);
 			}else if(type == MotorUnitType.Nitrogen){
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ 20f,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ GameData.motorNitrogenMaxValue,0.13f);
 			}else{
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ 1000f,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade].unitValue)/ GameData.motorUnitMaxValue,0.13f);
 			}
 
 		}else if(motorUnit.unitGrade >= motorUnit.unitGradeInfos.Length && currentBar.value != motorUnit.unitGradeInfos[ motorUnit.unitGradeInfos.Length - 1].unitValue){
@@ -37,11 +37,11 @@ public class MotorUnitProgressBar : MonoBehaviour {
 			if(type == MotorUnitType.Tire){
 				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue - 30)/ (45 - 30),0.13f);	
 			}else if(type == MotorUnitType.Power){
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ 185,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ GameData.motorEngineMaxValue,0.13f);
 			}else if(type == MotorUnitType.Nitrogen){
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ 20f,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ GameData.motorNitrogenMaxValue,0.13f);
 			}else{
-				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ 1000f,0.13f);
+				currentBar.value = Mathf.Lerp(currentBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGradeInfos.Length - 1].unitValue)/ GameData.motorUnitMaxValue,0.13f);
 			}
 		}
 
@@ -54,11 +54,11 @@ public class MotorUnitProgressBar : MonoBehaviour {
 				if(type == MotorUnitType.Tire){
 					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue - 30)/ (45 - 30),0.13f);
 				}else if(type == MotorUnitType.Power){
-					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ 185,0.13f);
+					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ GameData.motorEngineMaxValue,0.13f);
 				}else if(type == MotorUnitType.Nitrogen){
-					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ 20,0.13f);
+					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ GameData.motorNitrogenMaxValue,0.13f);
 				}else{
-					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ 1000,0.13f);
+					updateBar.value = Mathf.Lerp(updateBar.value,(motorUnit.unitGradeInfos[motorUnit.unitGrade + 1].unitValue)/ GameData.motorUnitMaxValue,0.13f);
 				}
 				
 			}
