@@ -315,7 +315,7 @@ public class GameData
         if (RewardDate.sharedInstance().isTodayReward())
         {
             //每天重新刷新三个每日任务
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < GameData.dailyMissionCount; i++)
             {
                 dailyMissionDatas[i].missionIndex = Random.Range(0, GameData.allDailyMissionCount);
                 for (int j = 0; j < i; j++)

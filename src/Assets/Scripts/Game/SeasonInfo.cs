@@ -47,7 +47,7 @@ public class SeasonInfo : MonoBehaviour
         if (starCount != seasonData.starCount)
         {
             starCount = seasonData.starCount;
-            starCountLabel.text = seasonData.starCount + "/" + seasonData.levelDatas.Length * 5;
+            starCountLabel.text = seasonData.starCount + "/" + seasonData.levelDatas.Length * GameData.levelTotalStarCount;
         }
     }
 }
