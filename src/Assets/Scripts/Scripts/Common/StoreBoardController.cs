@@ -6,7 +6,7 @@ public class StoreBoardController : MonoBehaviour
     public MenuRootController rootController;
     public UIToggle[] toggles;
 
-    private bool ioFlag = true;
+    private bool showPromoOnEnable = true;
 
 	// Use this for initialization
     public void Init()
@@ -16,7 +16,7 @@ public class StoreBoardController : MonoBehaviour
 
     private void OnEnable()
     {
-        if (ioFlag)
+        if (showPromoOnEnable)
         {
             showBigSpreeAndMotorPromo();
         }
@@ -24,12 +24,12 @@ public class StoreBoardController : MonoBehaviour
 
     private void OnDisable()
     {
-        ioFlag = false;
+        showPromoOnEnable = false;
     }
 
     private void ShowStore()
     {
-        ioFlag = true;
+        showPromoOnEnable = true;
         rootController.ShowMenu(MenuType.STORE);
     }
 
