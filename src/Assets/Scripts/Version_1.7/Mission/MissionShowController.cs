@@ -118,47 +118,47 @@ public class MissionShowController : MonoBehaviour
 
     private void UpdateDescriptionLabel()
     {
-        string typeType = string.Empty;
+        string description = string.Empty;
         switch (missionData.type)
         {
             case MissionType.Add_Up:
-                typeType = "累计";
+                description = "累计";
                 break;
             case MissionType.Daily:
-                typeType = "当日累计";
+                description = "当日累计";
                 break;
             default:
-                typeType = "Error";
+                description = "Error";
                 break;
         }
         switch (missionInfo.type)
         {
             case MissionInfoType.GetCoin:
-                typeType += "在比赛中收集" + missionInfo.totalCount + "金币";
+                description += "在比赛中收集" + missionInfo.totalCount + "金币";
                 break;
             case MissionInfoType.PassLevel:
-                typeType += "通过" + missionInfo.totalCount + "场比赛";
+                description += "通过" + missionInfo.totalCount + "场比赛";
                 break;
             case MissionInfoType.Knocked:
-                typeType += "击倒对手" + missionInfo.totalCount + "次";
+                description += "击倒对手" + missionInfo.totalCount + "次";
                 break;
             case MissionInfoType.BuyProp:
-                typeType += "使用" + missionInfo.totalCount + "次道具";
+                description += "使用" + missionInfo.totalCount + "次道具";
                 break;
             case MissionInfoType.Roller:
-                typeType += "表演桶滚特技" + missionInfo.totalCount + "次";
+                description += "表演桶滚特技" + missionInfo.totalCount + "次";
                 break;
             case MissionInfoType.Spiral:
-                typeType += "表演水平螺旋特技" + missionInfo.totalCount + "次";
+                description += "表演水平螺旋特技" + missionInfo.totalCount + "次";
                 break;
             case MissionInfoType.UpdateMotor:
-                typeType += "强化升级赛车" + missionInfo.totalCount + "次";
+                description += "强化升级赛车" + missionInfo.totalCount + "次";
                 break;
             default:
-                typeType += "Error";
+                description += "Error";
                 break;
         }
-        descriptionLabel.text = typeType;
+        descriptionLabel.text = description;
     }
 
     private void UpdateProgress()
