@@ -23,28 +23,28 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
 	private void SetTwoRewardCount()
 	{
 		int awardCount = CompetitionController.instance.competitions [GameData.nowCompetitionArrayPostion].award.Length;
-		int count1 = 0;
-		int count2 = 0;
+		int competitionCount = 0;
+		int rankCount = 0;
 		for (int i = 0; i < awardCount; i++) {
 			if (CompetitionController.instance.competitions [GameData.nowCompetitionArrayPostion].award [i].ranking == 0) {
-				count1 += 1;
+				competitionCount += 1;
 			} else {
-				count2 += 1;
+				rankCount += 1;
 			}
 		}
-		competitionRewardCount = count1;
-		rankRewardCount = count2;
+		competitionRewardCount = competitionCount;
+		rankRewardCount = rankCount;
 	}
 
 	private void Update()
 	{
-		var reward1 = competitionReward.GetComponents<UIWidget>();
-		foreach (var r in reward1) {
+		var competitionWidgets = competitionReward.GetComponents<UIWidget>();
+		foreach (var r in competitionWidgets) {
 			r.UpdateAnchors ();
 		}
 
-		var reward2 = rankReward.GetComponents<UIWidget>();
-		foreach (var r in reward2) {
+		var rankWidgets = rankReward.GetComponents<UIWidget>();
+		foreach (var r in rankWidgets) {
 			r.UpdateAnchors ();
 		}
 	}

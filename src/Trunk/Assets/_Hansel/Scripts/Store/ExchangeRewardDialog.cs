@@ -14,10 +14,10 @@ public class ExchangeRewardDialog : MonoBehaviour
 	{
 		for (int index = 0; index < CompetitionController.instance.exchangeRewards.Count; index ++) {		
 			gridItem = NGUITools.AddChild(grid, (GameObject)Resources.Load("FinishedRewardItem"));
-			int i = int.Parse (CompetitionController.instance.exchangeRewards[index].ToString().Substring(0, 1),System.Globalization.NumberStyles.AllowHexSpecifier);
+			int rewardType = int.Parse (CompetitionController.instance.exchangeRewards[index].ToString().Substring(0, 1),System.Globalization.NumberStyles.AllowHexSpecifier);
 			string content = CompetitionController.instance.exchangeRewards[index].ToString();
 			content = content.Remove(0, 1);
-			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(i);
+			gridItem.GetComponent<FinishedRewardItem>().rewardIcon.spriteName = CommonUtil.getRewardSpriteName(rewardType);
 			gridItem.GetComponent<FinishedRewardItem>().reward.text = content;
 		}
 		grid.GetComponent<UIBetterGrid>().SortBasedOnScrollMovement();
