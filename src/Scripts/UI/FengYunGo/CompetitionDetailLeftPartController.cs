@@ -191,8 +191,7 @@ public class CompetitionDetailLeftPartController : MonoBehaviour
 
 	private int getRewardRankCount(int nowCompetitionPos)
 	{
-		int count = 0;
-		return count;
+		return 0;
 	}
 
 	private string getLeftTime()

@@ -54,7 +54,6 @@ public class CompetitionRewardScrollViewController : MonoBehaviour
 
 	private int getRewardRankCount(int nowCompetitionPos)
 	{
-		int count = 0;
-		return count;
+		return 0;
 	}
 }

@@ -54,8 +54,7 @@ public class CompetitionSummaryController : MonoBehaviour
 					return;
 				}
 
-				CompetitionFinishReward[] tempPCR = CompetitionController.instance.playerRewards;
-				if (tempPCR.Length <= 0) {
+				if (CompetitionController.instance.playerRewards.Length <= 0) {
 					return;
 				}
 
