@@ -1,4 +1,4 @@
-// J6-J10: the garage. Motors in display order: 0 D级豪爵郎 (owned), 1 力帆 3000 gold, 2 川崎 8000 gold,
+// The garage. Motors in display order: 0 D级豪爵郎 (owned), 1 力帆 3000 gold, 2 川崎 8000 gold,
 // 3 铃木隼 40 diamonds, ... 8 道奇 lottery only, 9 法拉利 360 diamonds (promoted on entry), 10 创战纪.
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J25, J32: the first-time guide: the tutorial level, then the menu guide.
+// The first-time guide: the tutorial level, then the menu guide.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// J11-J14: seasons and levels, unlocking them, weapons and props: everything chosen before a race.
+// Seasons and levels, unlocking them, weapons and props: everything chosen before a race.
 using Xunit;
 
 public class LevelTests : GameTest

@@ -1,4 +1,4 @@
-// J18-J20: missions, settings, the lottery and feedback. Add-up missions: 0 初出茅庐 (races passed: 1 → 500
+// Missions, settings, the lottery and feedback. Add-up missions: 0 初出茅庐 (races passed: 1 → 500
 // gold, then 10, 50), 1 改装新手 (upgrades: 1 → 300 gold, then 10, 30), 3 小有积蓄 (race coins: 1000, 10000).
 // Daily slot i holds daily mission i until a new day draws three anew: 0 每日比赛 (1 race → 2 diamonds), 1 每日金币
 // (500 race coins → 300 gold).

@@ -1,4 +1,4 @@
-// J26-J31: competitions, the nickname, a competition's details and ranking, finished competitions'
+// Competitions, the nickname, a competition's details and ranking, finished competitions'
 // rewards, prize delivery, server gift codes and notices; and the online buttons without network or server.
 using System;
 using AllInfo;

@@ -1,4 +1,4 @@
-// J21-J24: a race from the props menu to its result, the controls, pause and the way back.
+// A race from the props menu to its result, the controls, pause and the way back.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of the first commit's own rules: the encrypted save, time formatting, weighted choice,
+// Tests of the game's own rules: the encrypted save, time formatting, weighted choice,
 // the daily reward's new-day rule and star counting.
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// J1-J5: starting the game, logging in, the daily sign-in and leaving; and the sync rules underneath.
+// Starting the game, logging in, the daily sign-in and leaving; and the sync rules underneath.
 using System;
 using System.Globalization;
 using Xunit;

@@ -1,4 +1,4 @@
-// J15-J17: the store: gold for diamonds, money purchases through billing, gift codes.
+// The store: gold for diamonds, money purchases through billing, gift codes.
 using Xunit;
 
 public class StoreTests : GameTest
