@@ -71,8 +71,8 @@ static class Inspector
         motor.handselCost = Build.Cost(CostType.Diamond, 10 * index);
         motor.promoCost = Build.Cost(CostType.Yuan, index < 7 ? 10 : 20, "8");
         motor.isShowTip = index >= 3 && index != 8;
-        motor.motorUnits = new MotorUnit[4];
-        for (int unit = 0; unit < 4; unit++)
+        motor.motorUnits = new MotorUnit[GameData.motorUnitCount];
+        for (int unit = 0; unit < GameData.motorUnitCount; unit++)
         {
             motor.motorUnits[unit] = new MotorUnit { type = (MotorUnitType)unit, unitGradeInfos = new MotorUnitGradeInfo[6] };
             for (int grade = 0; grade < 6; grade++)

@@ -19,7 +19,7 @@ public class GarageTests : GameTest
     static string Garage(Phone phone, int motor)
     {
         phone.Do("tap GarageButton");
-        phone.Do(Swipes(Next, (motor + 2) % 11));
+        phone.Do(Swipes(Next, (motor + 2) % GameData.motorCount));
         return phone.Do("wait 1", "show");
     }
 
