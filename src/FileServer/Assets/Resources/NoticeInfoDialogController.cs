@@ -8,9 +8,6 @@ public class NoticeInfoDialogController : MonoBehaviour
 	public UIScrollView ScrollView;
 
 	private static bool hasInitTitle;
-	public NoticeInfoDialogController ()
-	{
-	}
 	public static bool hasGetNoticeInfo = false;
 	
 	void OnEnable(){

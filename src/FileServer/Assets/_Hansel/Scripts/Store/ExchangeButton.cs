@@ -3,10 +3,6 @@ using UnityEngine;
 public class ExchangeButton : MonoBehaviour
 {
     public DialogRootController dialogController;
-    public ExchangeButton ()
-	{
-	}
-	
 	private void OnClick()
 	{
 

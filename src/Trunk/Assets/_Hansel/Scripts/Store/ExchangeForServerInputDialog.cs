@@ -2,8 +2,4 @@ using UnityEngine;
 
 public class ExchangeForServerInputDialog : MonoBehaviour
 {
-
-	public ExchangeForServerInputDialog ()
-	{
-	}
 }

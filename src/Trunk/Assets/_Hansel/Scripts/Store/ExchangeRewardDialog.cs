@@ -6,10 +6,6 @@ public class ExchangeRewardDialog : MonoBehaviour
 
 	private GameObject gridItem;
 
-	public ExchangeRewardDialog ()
-	{
-	}
-	
 	void OnEnable()
 	{
 		for (int index = 0; index < CompetitionController.instance.exchangeRewards.Count; index ++) {		

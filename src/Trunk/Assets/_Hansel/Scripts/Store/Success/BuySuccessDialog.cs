@@ -19,10 +19,6 @@ public class BuySuccessDialog : MonoBehaviour
     public string showInfo;
 
 
-    public BuySuccessDialog ()
-	{
-	}
-	
 	// Use this for initialization
 	void Start ()
 	{
