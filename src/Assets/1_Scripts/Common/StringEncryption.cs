@@ -22,9 +22,9 @@ public class StringEncryption
             byte[] rgbKey = Encoding.UTF8.GetBytes(encryptKey.Substring(0, 8));
             byte[] rgbIV = StringEncryption.Keys;
             byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
-            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
+            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
             MemoryStream memoryStream = new MemoryStream();
-            CryptoStream cryptoStream = new CryptoStream(memoryStream, dESCryptoServiceProvider.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
+            CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
             cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
             cryptoStream.FlushFinalBlock();
             cryptoStream.Close();
@@ -42,9 +42,9 @@ public class StringEncryption
             byte[] rgbKey = Encoding.UTF8.GetBytes(decryptKey.Substring(0, 8));
             byte[] rgbIV = StringEncryption.Keys;
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
-            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
+            DESCryptoServiceProvider des = new DESCryptoServiceProvider();
             MemoryStream memoryStream = new MemoryStream();
-            CryptoStream cryptoStream = new CryptoStream(memoryStream, dESCryptoServiceProvider.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
+            CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
             cryptoStream.Write(inputByteArray, 0, inputByteArray.Length);
             cryptoStream.FlushFinalBlock();
             cryptoStream.Close();
@@ -57,8 +57,8 @@ public class StringEncryption
     }
     public static string GetMD5_32(string s, string _input_charset)
     {
-        MD5 mD = new MD5CryptoServiceProvider();
-        byte[] array = mD.ComputeHash(Encoding.GetEncoding(_input_charset).GetBytes(s));
+        MD5 md5 = new MD5CryptoServiceProvider();
+        byte[] array = md5.ComputeHash(Encoding.GetEncoding(_input_charset).GetBytes(s));
         StringBuilder stringBuilder = new StringBuilder(32);
         for (int i = 0; i < array.Length; i++)
         {
@@ -68,8 +68,8 @@ public class StringEncryption
     }
     public static string GetMd5_16(string ConvertString)
     {
-        MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
-        string text = BitConverter.ToString(mD5CryptoServiceProvider.ComputeHash(Encoding.Default.GetBytes(ConvertString)), 4, 8);
+        MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+        string text = BitConverter.ToString(md5.ComputeHash(Encoding.Default.GetBytes(ConvertString)), 4, 8);
         text = text.Replace("-", string.Empty);
         return text;
     }
