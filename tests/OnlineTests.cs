@@ -90,6 +90,11 @@ public class OnlineTests : GameTest
         Assert.Contains("label CompRank: 第" + phone.Call("CommonUtil", "GetChineseNum", (int)level.OverRank) + "名", end);
         Assert.Equal((float)level.OverTime, (float)Phone.Post(url, "GetPlayerRanking", 1)["result"][1], 2);
         Assert.Contains("menu: MAIN", phone.Do("tap CompBackButton", "wait 1", "show"));
+
+        // the race's coins are kept on the phone after a restart
+        int gold = (int)phone.Get("GameData", "goldCount");
+        phone = Restart(phone);
+        Assert.Equal(gold, (int)phone.Get("GameData", "goldCount"));
         phone.Dispose();
     }
 

@@ -1686,16 +1686,23 @@ public class InterfaceForServer : MonoBehaviour {
 							for (int i = 0; i < GameData.propCount; i++)
 							{
 								GameData.propDatas[i].propCount = UserAllInfo.allInfo.propDatas[i].propCount;
+								CommonUtil.SetDataInt("Prop" + i + "Count", GameData.propDatas[i].propCount);
 							}
 							for (int i = 0; i < GameData.weaponCount; i++)
 							{
 								GameData.weaponDatas[i].weaponCount = UserAllInfo.allInfo.weaponDatas[i].weaponCount;
+								CommonUtil.SetDataInt("Weapon" + i + "Count", GameData.weaponDatas[i].weaponCount);
 							}
 							GameData.motorDatas[motorindex].hiredTimes = UserAllInfo.allInfo.userMotorDatas[motorindex].hiredTimes;
 							GameData.motorDatas[motorindex].isHired = UserAllInfo.allInfo.userMotorDatas[motorindex].isHired;
 							GameData.motorDatas[motorindex].isLock = UserAllInfo.allInfo.userMotorDatas[motorindex].islock;
 							GameData.goldCount = UserAllInfo.allInfo.gold = gold;
 							GameData.diamondCount = UserAllInfo.allInfo.diamond = diamond;
+							CommonUtil.SetDataInt("Motor" + motorindex + "HiredTimes", GameData.motorDatas[motorindex].hiredTimes);
+							CommonUtil.SetDataBool("Motor" + motorindex + "Hired", GameData.motorDatas[motorindex].isHired);
+							CommonUtil.SetDataBool("Motor" + motorindex + "Lock", GameData.motorDatas[motorindex].isLock);
+							CommonUtil.SetDataInt("GoldCount", gold);
+							CommonUtil.SetDataInt("DiamondCount", diamond);
 						}
 						if (ondone != null)
 						{	
@@ -1753,16 +1760,23 @@ public class InterfaceForServer : MonoBehaviour {
 					for (int i = 0; i < GameData.propCount; i++)
 					{
 						GameData.propDatas[i].propCount = UserAllInfo.allInfo.propDatas[i].propCount;
+						CommonUtil.SetDataInt("Prop" + i + "Count", GameData.propDatas[i].propCount);
 					}
 					for (int i = 0; i < GameData.weaponCount; i++)
 					{
 						GameData.weaponDatas[i].weaponCount = UserAllInfo.allInfo.weaponDatas[i].weaponCount;
+						CommonUtil.SetDataInt("Weapon" + i + "Count", GameData.weaponDatas[i].weaponCount);
 					}
 					GameData.motorDatas[motorindex].hiredTimes = UserAllInfo.allInfo.userMotorDatas[motorindex].hiredTimes;
 					GameData.motorDatas[motorindex].isHired = UserAllInfo.allInfo.userMotorDatas[motorindex].isHired;
 					GameData.motorDatas[motorindex].isLock = UserAllInfo.allInfo.userMotorDatas[motorindex].islock;
 					GameData.goldCount = UserAllInfo.allInfo.gold = gold;
 					GameData.diamondCount = UserAllInfo.allInfo.diamond = diamond;
+					CommonUtil.SetDataInt("Motor" + motorindex + "HiredTimes", GameData.motorDatas[motorindex].hiredTimes);
+					CommonUtil.SetDataBool("Motor" + motorindex + "Hired", GameData.motorDatas[motorindex].isHired);
+					CommonUtil.SetDataBool("Motor" + motorindex + "Lock", GameData.motorDatas[motorindex].isLock);
+					CommonUtil.SetDataInt("GoldCount", gold);
+					CommonUtil.SetDataInt("DiamondCount", diamond);
 				}
 				if (ondone != null)
 				{
